@@ -1,0 +1,11 @@
+namespace Pelnoria.WindowsAndWidgets.Forms
+{
+    public static class MessageBox
+    {
+        #region Functions
+
+        public static void Show() { }
+
+        #endregion
+    }
+}

@@ -1,0 +1,92 @@
+using Newtonsoft.Json;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Networking;
+
+public class GenieAPIUtils
+{
+    public static string BaseUrl
+    {
+        get
+        {
+            return "https://catalog.example/wp/wp-json";
+        }
+    }
+
+    public static UnityWebRequest ApiRequest(string path)
+    {
+        //add the leading and trailing slash if they are not present
+        if (path.Substring(0, 1) != "/")
+            path = "/" + path;
+        if (path.Substring(path.Length - 1, 1) != "/")
+            path = path + "/";
+
+        UnityWebRequest result = UnityWebRequest.Get(BaseUrl + path);
+        return result;
+    }
+
+    public static UnityWebRequest ApiRequest(string path,Dictionary<string,string> parameters)
+    {
+        //add the leading and trailing slash if they are not present
+        if (path.Substring(0, 1) != "/")
+            path = "/" + path;
+        if (path.Substring(path.Length - 1, 1) != "/")
+            path = path + "/";
+
+        string parms = "?";
+        foreach (var kvp in parameters)
+        {
+            parms += "&" + kvp.Key + "=" + kvp.Value;
+        }
+        UnityWebRequest result = UnityWebRequest.Get(BaseUrl + path+parms);
+        return result;
+    }
+
+
+    public static UnityWebRequest ApiPostRequest(string path, Dictionary<string, string> parameters)
+    {
+        //add the leading and trailing slash if they are not present
+        if (path.Substring(0, 1) != "/")
+            path = "/" + path;
+        if (path.Substring(path.Length - 1, 1) != "/")
+            path = path + "/";
+
+        string parms = "?";
+
+        WWWForm form = new WWWForm();
+        foreach (var kvp in parameters)
+        {
+            form.AddField(kvp.Key, kvp.Value);
+        }
+        string url = BaseUrl + path + parms;
+        UnityWebRequest result = UnityWebRequest.Post(url, form);
+        return result;
+    }
+
+    public static UnityWebRequest ApiPostRequest(string path, WWWForm form)
+    {
+        //add the leading and trailing slash if they are not present
+        if (path.Substring(0, 1) != "/")
+            path = "/" + path;
+        if (path.Substring(path.Length - 1, 1) != "/")
+            path = path + "/";
+
+        string url = BaseUrl + path;
+        UnityWebRequest result = UnityWebRequest.Post(url, form);
+       
+        return result;
+    }
+
+    
+
+    
+
+    public static void AddListToForm(string key, List<string> values, ref WWWForm form)
+    {
+        string dest = key + "[]";
+        foreach(var v in values)
+            form.AddField(dest, v);
+    }
+
+    
+}

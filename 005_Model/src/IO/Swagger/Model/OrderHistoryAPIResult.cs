@@ -1,0 +1,42 @@
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.Serialization;
+using System.Text;
+
+namespace IO.Swagger.Model
+{
+    /// <summary>
+    /// 
+    /// </summary>
+    [DataContract]
+    public class OrderHistoryAPIResult : APIResult
+    {
+        /// <summary>
+        /// 
+        /// </summary>
+        [DataMember(Name = "orders", EmitDefaultValue = false)]
+        [JsonProperty(PropertyName = "orders")]
+        public List<WooOrder> Orders { get; set; }
+
+        /// <summary>
+        /// Get the string presentation of the object
+        /// </summary>
+        /// <returns>String presentation of the object</returns>
+        public override string ToString()
+        {
+            var sb = new StringBuilder();
+            sb.Append("class OrderHistoryAPIResult {\n");
+            var strOrders = string.Empty;
+            // Orders must be non-null here; an omitted orders field makes this loop throw.
+            foreach(var order in Orders)
+            {
+                strOrders += order.ToString();
+            }
+            sb.Append("  Orders: ").Append(strOrders).Append("\n");
+            sb.Append("}\n");
+            return sb.ToString();
+        }
+    }
+}
