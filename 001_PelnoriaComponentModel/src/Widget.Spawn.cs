@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.Assertions;
 using static Pelnoria.ComponentModel.Strings;
 
 namespace Pelnoria.ComponentModel

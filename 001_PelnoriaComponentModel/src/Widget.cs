@@ -89,9 +89,9 @@ namespace Pelnoria.ComponentModel
             get => _IsTemplate;
             internal set
             {
-                // Side effects happen only while the driver's serialization state is Updating.
+                // Side effects happen only outside the driver's serialization (state None).
                 // Otherwise the value is only stored.
-                if (Driver.SerializationState == Serialization.Updating)
+                if (Driver.SerializationState == SerializationState.None)
                 {
                     if (Application.isPlaying)
                     {
