@@ -171,3 +171,11 @@ namespace UnityEngine
         public RequireComponent(Type Type0, Type Type1, Type Type2) : this(Type0, Type1) => m_Type2 = Type2;
     }
 }
+
+namespace UnityEngine
+{
+    public class MissingReferenceException : System.Exception
+    {
+        public MissingReferenceException(string Message) : base(Message) { }
+    }
+}

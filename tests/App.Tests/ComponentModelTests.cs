@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using Pelnoria;
 using Pelnoria.ComponentModel;
 using UnityEngine;
@@ -75,6 +77,43 @@ namespace App.Tests
             Driver.Widget.IsTemplate = Template;
             Configure?.Invoke(Driver.Widget);
             return Driver;
+        }
+
+        internal static GameObject Child(Transform Parent, string Name, params Type[] Components)
+        {
+            var Object = new GameObject(Name, new[] { typeof(RectTransform) }.Concat(Components).ToArray());
+            Object.transform.SetParent(Parent, false);
+            return Object;
+        }
+
+        /// <summary>Sets a serialized field the way the editor's inspector does.</summary>
+        internal static void Set(object Target, string Field, object Value) =>
+            Target.GetType().GetField(Field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(Target, Value);
+
+        private static bool DefaultsBuilt;
+
+        /// <summary>The WindowsAndWidgetsDefaults asset: the skin with its window frame, and the templates.</summary>
+        internal static void Defaults()
+        {
+            if (DefaultsBuilt)
+                return;
+            DefaultsBuilt = true;
+            var Defaults = ScriptableObject.CreateInstance<Pelnoria.WindowsAndWidgets.Defaults>();
+            Resources.Register("WindowsAndWidgetsDefaults", Defaults);
+            var Skin = ScriptableObject.CreateInstance<Pelnoria.WindowsAndWidgets.Forms.Skin>();
+            var Frame = Widget(typeof(Pelnoria.WindowsAndWidgets.Forms.WindowFrame), "WindowFrame", Template: true);
+            Child(Frame.transform, "CloseButton", typeof(UnityEngine.UI.Button));
+            Child(Frame.transform, "Viewport");
+            Frame.gameObject.SetActive(true);
+            Set(Skin, "_WindowFrame", Frame);
+            Set(Defaults, "_Skin", Skin);
+            var Window = Widget(typeof(Pelnoria.WindowsAndWidgets.Forms.Window), "Window", Template: true,
+                Configure: W => ((Pelnoria.WindowsAndWidgets.Forms.Window)W).CloseButton = true);
+            Window.gameObject.SetActive(true);
+            Set(Defaults, "_WindowTemplate", Window);
+            var Control = Widget(typeof(Pelnoria.WindowsAndWidgets.Forms.Control), "Control", Template: true);
+            Control.gameObject.SetActive(true);
+            Set(Defaults, "_ControlTemplate", Control);
         }
     }
 

@@ -28,6 +28,12 @@ namespace Pelnoria.WindowsAndWidgets.Forms
 
         public Control ActiveControl { get; set; }
 
+        public bool ActivateControl(Control Active)
+        {
+            ActiveControl = Active;
+            return true;
+        }
+
         #endregion
     }
 }

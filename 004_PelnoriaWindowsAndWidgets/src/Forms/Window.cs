@@ -9,6 +9,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Application = UnityEngine.Application;
 using Type = System.Type;
+using SR = Pelnoria.WindowsAndWidgets.Properties.Resources;
 
 namespace Pelnoria.WindowsAndWidgets.Forms
 {
@@ -116,7 +117,7 @@ namespace Pelnoria.WindowsAndWidgets.Forms
         /// otherwise, <see langword="false"/>.
         /// </value>
         [DefaultValue(true)]
-        public bool CloseButton { get; set; }
+        public bool CloseButton { get; set; } = true;
 
         #endregion
 
@@ -286,7 +287,7 @@ namespace Pelnoria.WindowsAndWidgets.Forms
 
         private static readonly int OwnerPropertyKey = PropertyStore.CreateKey();
         
-        private readonly BaseClassExplicitInterfaceInvoker<Window> BaseInvoker;
+        private readonly BaseClassExplicitInterfaceInvoker<Window> BaseInvoker = new BaseClassExplicitInterfaceInvoker<Window>();
         private Internals _Internals;
         /// <summary>
         /// Starts null, so the first update builds a frame from the current skin.
@@ -307,6 +308,8 @@ namespace Pelnoria.WindowsAndWidgets.Forms
         
 
         #region =====CONSTRUCTORS=====
+
+        protected Window(WidgetDriver Driver) : base(Driver) { }
 
         public static new Window Construct(Transform ParentTransform = null) => (Window)Defaults.WindowTemplate.Spawn(ParentTransform);
 

@@ -22,7 +22,7 @@ namespace Pelnoria.WindowsAndWidgets.Forms
         #region Fields
 
         [SerializeField]
-        internal Button CloseButton;
+        internal UI.Button CloseButton;
         [SerializeField]
         internal RectTransform Viewport;
 
@@ -51,16 +51,16 @@ namespace Pelnoria.WindowsAndWidgets.Forms
             {
                 // Fallback lookup by the field's name; a frame missing either part throws instead
                 // of running half-built.
-                CloseButton = Driver.transform.FindInDescendants(nameof(CloseButton))?.GetComponent<Button>();
+                CloseButton = Driver.transform.FindInDescendants(nameof(CloseButton))?.GetComponent<UI.Button>();
                 if (!CloseButton)
-                    throw new MissingReferenceException(Strings.WindowFrameMustHaveCloseButton(Driver.name));
+                    throw new MissingReferenceException(WindowsAndWidgets.Strings.WindowFrameMustHaveCloseButton(Driver.name));
             }
 
             if (!Viewport)
             {
                 Viewport = Driver.transform.FindInDescendants(nameof(Viewport))?.GetComponent<RectTransform>();
                 if (!Viewport)
-                    throw new MissingReferenceException(Strings.WindowFrameMustHaveViewport(Driver.name));
+                    throw new MissingReferenceException(WindowsAndWidgets.Strings.WindowFrameMustHaveViewport(Driver.name));
             }
 
             // Templates stay as they are: not activated, not maximized, no click handler.
