@@ -106,25 +106,26 @@ namespace UnityEngine
     {
         private static readonly Dictionary<(Type, string), MethodInfo> Cache = new Dictionary<(Type, string), MethodInfo>();
 
-        internal static MethodInfo Find(Type Type, string Name)
+        internal static MethodInfo Find(Type Type, string Name, Type ArgumentType = null)
         {
-            if (Cache.TryGetValue((Type, Name), out var Found))
+            if (Cache.TryGetValue((Type, Name + ArgumentType), out var Found))
                 return Found;
+            var Parameters = ArgumentType == null ? Type.EmptyTypes : new[] { ArgumentType };
             for (var Current = Type; Current != null && Found == null; Current = Current.BaseType)
                 Found = Current.GetMethod(Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly,
-                    null, Type.EmptyTypes, null);
-            return Cache[(Type, Name)] = Found;
+                    null, Parameters, null);
+            return Cache[(Type, Name + ArgumentType)] = Found;
         }
 
         /// <summary>Calls the message; an exception is logged, as the engine does, and does not stop the caller.</summary>
-        internal static void Send(Object Target, string Name)
+        internal static void Send(Object Target, string Name, object Argument = null)
         {
-            var Method = Find(Target.GetType(), Name);
+            var Method = Find(Target.GetType(), Name, Argument?.GetType());
             if (Method == null)
                 return;
             try
             {
-                var Result = Method.Invoke(Target, null);
+                var Result = Method.Invoke(Target, Argument == null ? null : new[] { Argument });
                 if (Result is IEnumerator Routine && Target is MonoBehaviour Behaviour)
                     Behaviour.StartCoroutine(Routine);
             }

@@ -99,6 +99,13 @@ namespace UnityEngine
 
         public T GetComponentInParent<T>() => transform.GetComponentInParent<T>();
 
+        /// <summary>Calls the method on every behaviour of this object and those below it.</summary>
+        public void BroadcastMessage(string MethodName, object Argument)
+        {
+            foreach (var Behaviour in GetComponentsInChildren<MonoBehaviour>(true))
+                Messages.Send(Behaviour, MethodName, Argument);
+        }
+
         public static GameObject Find(string Name) =>
             EngineLoop.Roots().SelectMany(Root => Root.transform.Subtree()).Select(T => T.gameObject)
                 .FirstOrDefault(G => G.name == Name && G.activeInHierarchy);
