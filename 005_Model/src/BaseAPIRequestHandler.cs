@@ -147,7 +147,13 @@ public class BaseAPIRequestHandler<T> : BaseAPIRequestHandler where T : APIResul
             activeRequest.SetRequestHeader("Authorization", "Bearer " + authToken);
         }
 
+        var sentRequest = activeRequest;
         yield return activeRequest.SendWebRequest();
+
+        // An aborted fetch ends here: its request was cleared or replaced by a newer fetch.
+        if (activeRequest != sentRequest) {
+            yield break;
+        }
 
         //Lets try to deserialize the result first and see if we have a valid result. Regardless of the network error value.
         string textFromServer = activeRequest.downloadHandler == null ? string.Empty : activeRequest.downloadHandler.text;

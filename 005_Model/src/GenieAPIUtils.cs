@@ -9,7 +9,7 @@ public class GenieAPIUtils
     {
         get
         {
-            return "https://catalog.example/wp/wp-json";
+            return AppConfig.ServiceUrl;
         }
     }
 

@@ -1,6 +1,4 @@
-using io.prilevan.root.waitress;
 using IO.Swagger.Model;
-using Michsky.UI.ModernUIPack;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

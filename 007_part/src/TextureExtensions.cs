@@ -54,7 +54,7 @@ public static class TextureExtensions
 		LeanLoader.deleteCache(uri.AbsoluteUri);
 	}
 
-	public static void LoadTexture(string filename, Action<Texture2D> onLoad = null)
+	public static void LoadTexture(this string filename, Action<Texture2D> onLoad = null)
 	{
 		if (filename == null)
 		{
@@ -78,7 +78,7 @@ public static class TextureExtensions
 			}));
 	}
 
-	public static void LoadTextureFromUrl(string textureUrl, Action<Texture2D> onLoad = null)
+	public static void LoadTextureFromUrl(this string textureUrl, Action<Texture2D> onLoad = null)
 	{
 		if (string.IsNullOrEmpty(textureUrl))
 		{

@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using Root.Model;
 using System;
 using System.Linq;
 using System.Runtime.Serialization;

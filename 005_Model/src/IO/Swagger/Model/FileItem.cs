@@ -5,7 +5,6 @@ using System.Runtime.Serialization;
 using Newtonsoft.Json;
 using UnityEngine;
 using System.CodeDom;
-using Root.Model;
 using System.IO;
 
 namespace IO.Swagger.Model

@@ -14,14 +14,14 @@ namespace IO.Swagger.Model {
   /// equal.
   /// </summary>
   [DataContract]
-  public class Product : ServerObject {
+  public class WooProductDefinition : ServerObject {
 
     protected Texture2D thumbnailTexture;
 
     /// <summary>
-    /// Initializes a new instance of the <see cref="Product" /> class.
+    /// Initializes a new instance of the <see cref="WooProductDefinition" /> class.
     /// </summary>
-    public Product() {
+    public WooProductDefinition() {
     }
 
     public enum ProductTypeEnum {
@@ -187,7 +187,7 @@ namespace IO.Swagger.Model {
     /// </summary>
     /// <returns><c>true</c>, if the products share the same Id, <c>false</c> otherwise.</returns>
     /// <param name="other">Another Product</param>
-    public bool Equals(Product other){
+    public bool Equals(WooProductDefinition other){
       if (other == null){
         return false;
       }
@@ -205,7 +205,7 @@ namespace IO.Swagger.Model {
         return false;
       }
 
-      Product productObj = obj as Product;
+      WooProductDefinition productObj = obj as WooProductDefinition;
       if (productObj == null){
         return false;
       }
