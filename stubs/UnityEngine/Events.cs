@@ -1,44 +1,68 @@
-// Stand-in for the Unity engine's events (UnityEngine.Events): listeners added in code, called in
-// the order they were added; a listener added or removed during Invoke takes effect afterwards.
+// Stand-in for the Unity engine's UnityEvent: listeners added in code, and persistent listeners
+// (a target object and a method name, as the editor's inspector wires them) that are serialized,
+// so Instantiate carries them to the copy pointed at the copied target.
+using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 Arg0);
+    public delegate void UnityAction<T0, T1>(T0 Arg0, T1 Arg1);
 
-    public delegate void UnityAction<T0>(T0 arg0);
-
-    public class UnityEvent
+    [Serializable]
+    public class PersistentCall
     {
-        private readonly List<UnityAction> Listeners = new List<UnityAction>();
+        public Object Target;
+        public string MethodName;
+    }
 
-        public void AddListener(UnityAction call) => Listeners.Add(call);
+    [Serializable]
+    public abstract class UnityEventBase
+    {
+        [SerializeField] private List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
+        [NonSerialized] private List<Delegate> Calls = new List<Delegate>();
 
-        public void RemoveListener(UnityAction call) => Listeners.Remove(call);
+        /// <summary>What the editor's inspector does when a designer wires a listener.</summary>
+        public void AddPersistentListener(Object Target, string MethodName) =>
+            m_PersistentCalls.Add(new PersistentCall { Target = Target, MethodName = MethodName });
 
-        public void RemoveAllListeners() => Listeners.Clear();
+        public int GetPersistentEventCount() => m_PersistentCalls.Count;
 
-        public void Invoke()
+        protected void AddCall(Delegate Call) => Calls.Add(Call);
+
+        protected void RemoveCall(Delegate Call) => Calls.Remove(Call);
+
+        public void RemoveAllListeners() => Calls.Clear();
+
+        protected void InvokeAll(params object[] Arguments)
         {
-            foreach (var Listener in Listeners.ToArray())
-                Listener();
+            foreach (var Call in m_PersistentCalls.Where(Call => Call.Target))
+            {
+                var Method = Call.Target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                    .FirstOrDefault(M => M.Name == Call.MethodName && M.GetParameters().Length <= Arguments.Length);
+                Method?.Invoke(Call.Target, Arguments.Take(Method.GetParameters().Length).ToArray());
+            }
+            foreach (var Call in Calls.ToList())
+                Call.DynamicInvoke(Arguments);
         }
     }
 
-    public class UnityEvent<T0>
+    [Serializable]
+    public class UnityEvent : UnityEventBase
     {
-        private readonly List<UnityAction<T0>> Listeners = new List<UnityAction<T0>>();
+        public void AddListener(UnityAction Call) => AddCall(Call);
+        public void RemoveListener(UnityAction Call) => RemoveCall(Call);
+        public void Invoke() => InvokeAll();
+    }
 
-        public void AddListener(UnityAction<T0> call) => Listeners.Add(call);
-
-        public void RemoveListener(UnityAction<T0> call) => Listeners.Remove(call);
-
-        public void RemoveAllListeners() => Listeners.Clear();
-
-        public void Invoke(T0 arg0)
-        {
-            foreach (var Listener in Listeners.ToArray())
-                Listener(arg0);
-        }
+    [Serializable]
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        public void AddListener(UnityAction<T0> Call) => AddCall(Call);
+        public void RemoveListener(UnityAction<T0> Call) => RemoveCall(Call);
+        public void Invoke(T0 Arg0) => InvokeAll(Arg0);
     }
 }
