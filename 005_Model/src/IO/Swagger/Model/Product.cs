@@ -75,14 +75,14 @@ namespace IO.Swagger.Model {
     }
 
     /// <summary>
-    /// VisualizationTexture and its Image must be set, or this throws.
+    /// VisualizationTexture must be set, or this throws.
     /// </summary>
     public VisualizationModel VisualizationModelForProduct(){
       var model = new VisualizationModel(){
         Size = this.Size,
         Finish = this.Finish,
         TextureImage = new UrlItem(){
-          Url = this.VisualizationTexture.Image.Url
+          Url = this.VisualizationTexture.Url
         }
       };
 
@@ -289,7 +289,7 @@ namespace IO.Swagger.Model {
     /// </summary>
     [DataMember(Name="detailImages", EmitDefaultValue=false)]
     [JsonProperty(PropertyName = "detailImages")]
-    public List<ImageItem> DetailImages { get; set; }
+    public List<UrlItem> DetailImages { get; set; }
 
     /// <summary>
     /// Specifies the texture to render the product
@@ -297,7 +297,7 @@ namespace IO.Swagger.Model {
     /// <value>VisualizationTexture image</value>
     [DataMember(Name="visualizationTexture", EmitDefaultValue=false)]
     [JsonProperty(PropertyName = "visualizationTexture")]
-    public ImageItem VisualizationTexture { get; set; }
+    public UrlItem VisualizationTexture { get; set; }
 
     /// <summary>
     /// Gets or Sets MaterialType
