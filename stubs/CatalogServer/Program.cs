@@ -14,7 +14,7 @@
 // DEMO USER  demo / demo1234 (e-mail demo@stonecatalog.example, billing postcode 75201 Dallas),
 //   with order 1001 (completed) and order 1002 (processing, so it can be cancelled).
 //
-// REQUESTS  Every route below answers GET and POST, under /wp-json/ or /wp/wp-json/, with or
+// REQUESTS  Every route below answers GET and POST (and HEAD, as GET without the body), under /wp-json/ or /wp/wp-json/, with or
 //   without a trailing slash. Parameters come from the query string plus a form body (urlencoded or
 //   multipart) or a JSON object body; "key[]" is read as "key" and may repeat. "Authorization:
 //   Bearer <token>" is required where marked (*) and checked whenever it is sent.
@@ -251,21 +251,29 @@ public sealed class Server
         }
         int tokenSeconds = int.TryParse(Environment.GetEnvironmentVariable("CATALOG_SERVER_TOKEN_SECONDS"), out int t) && t > 0 ? t : 3600;
         string storePath = Path.GetFullPath(Environment.GetEnvironmentVariable("CATALOG_SERVER_STORE") is string s && s != "" ? s : "store.json");
-        var server = new Server(new Catalog(Path.Combine(AppContext.BaseDirectory, "catalog.json")), storePath, tokenSeconds);
+        WebApplication app;
+        try { app = Start(port, storePath, tokenSeconds); }
+        catch (IOException e)
+        {
+            Console.Error.WriteLine($"CatalogServer could not listen on 127.0.0.1:{port}: {e.Message}");
+            Environment.Exit(1);
+            return;
+        }
+        Console.WriteLine($"CatalogServer listening on {app.Urls.First()} (store {storePath}, tokens last {tokenSeconds} s)");
+        app.WaitForShutdown();
+    }
 
+    /// <summary>Starts the server in this process (as Main does, or a test fixture); port 0 picks a free port, shown in Urls.</summary>
+    public static WebApplication Start(int port, string storePath, int tokenSeconds)
+    {
+        var server = new Server(new Catalog(Path.Combine(AppContext.BaseDirectory, "catalog.json")), storePath, tokenSeconds);
         var builder = WebApplication.CreateBuilder(new WebApplicationOptions { Args = Array.Empty<string>(), ContentRootPath = AppContext.BaseDirectory });
         builder.Logging.ClearProviders();
         builder.WebHost.ConfigureKestrel(K => K.Listen(IPAddress.Loopback, port));
         var app = builder.Build();
         app.Run(server.Handle);
-        try { app.Start(); }
-        catch (IOException e)
-        {
-            Console.Error.WriteLine($"CatalogServer could not listen on 127.0.0.1:{port}: {e.Message}");
-            Environment.Exit(1);
-        }
-        Console.WriteLine($"CatalogServer listening on {app.Urls.First()} (store {storePath}, tokens last {tokenSeconds} s)");
-        app.WaitForShutdown();
+        app.Start();
+        return app;
     }
 
     async Task Handle(HttpContext ctx)
@@ -277,7 +285,7 @@ public sealed class Server
         object body;
         try
         {
-            if (request.Method != "GET" && request.Method != "POST") throw NoRoute();
+            if (request.Method != "GET" && request.Method != "POST" && request.Method != "HEAD") throw NoRoute();
             if (path.StartsWith("/images/") && path.EndsWith(".png"))
             {
                 byte[] png = catalog.ImageFor(path["/images/".Length..^".png".Length]) ?? throw new ApiError(404, "rest_not_found", "No such image.");
