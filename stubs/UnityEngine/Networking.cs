@@ -10,7 +10,6 @@ using System.Net.Http;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using UnityEngine.Networking;
 
 namespace UnityEngine.Networking
 {
@@ -234,8 +233,6 @@ namespace UnityEngine
         private readonly uint U0, U1, U2, U3;
 
         public Hash128(uint u32_0, uint u32_1, uint u32_2, uint u32_3) => (U0, U1, U2, U3) = (u32_0, u32_1, u32_2, u32_3);
-
-        public override string ToString() => $"{U0:x8}{U1:x8}{U2:x8}{U3:x8}";
     }
 
     /// <summary>The name and version under which an asset bundle is cached.</summary>

@@ -67,6 +67,14 @@ namespace App.Tests
         }
 
         [Fact]
+        public void PurchaseQuantity_StaysWithinMinimumAndStock()
+        {
+            var Offer = new WooProduct { MinQuantity = 3, AmountAvailable = 10 };
+            Assert.Equal(new[] { 3, 5, 10 }, new[] { 0, 5, 12 }.Select(Offer.ValidatePurchaseQuantity));
+            Assert.Equal(0, new WooProduct { MinQuantity = 3, AmountAvailable = 2 }.ValidatePurchaseQuantity(2));
+        }
+
+        [Fact]
         public void SearchCriteria_SendOnlyWhatIsSet()
         {
             var Term = new WPFilterTerm { Key = "color", Values = new List<string> { "white", "cream" } };

@@ -183,7 +183,7 @@ namespace App.Tests
             ProductResult One = null;
             Client.GetProduct("102", R => One = R);
             Until(() => One != null);
-            Assert.Equal(("102", 1), (One.Product.Id, One.Product.ValidatePurchaseQuantity(0)));
+            Assert.Equal(("102", "def-102"), (One.Product.Id, One.Product.Product.Id));
         }
 
         [Fact]
