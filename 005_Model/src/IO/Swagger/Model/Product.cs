@@ -14,14 +14,14 @@ namespace IO.Swagger.Model {
   /// equal.
   /// </summary>
   [DataContract]
-  public class Product : ServerObject {
+  public class WooProductDefinition : ServerObject {
 
     protected Texture2D thumbnailTexture;
 
     /// <summary>
-    /// Initializes a new instance of the <see cref="Product" /> class.
+    /// Initializes a new instance of the <see cref="WooProductDefinition" /> class.
     /// </summary>
-    public Product() {
+    public WooProductDefinition() {
     }
 
     public enum ProductTypeEnum {
@@ -75,14 +75,14 @@ namespace IO.Swagger.Model {
     }
 
     /// <summary>
-    /// VisualizationTexture and its Image must be set, or this throws.
+    /// VisualizationTexture must be set, or this throws.
     /// </summary>
     public VisualizationModel VisualizationModelForProduct(){
       var model = new VisualizationModel(){
         Size = this.Size,
         Finish = this.Finish,
         TextureImage = new UrlItem(){
-          Url = this.VisualizationTexture.Image.Url
+          Url = this.VisualizationTexture.Url
         }
       };
 
@@ -187,7 +187,7 @@ namespace IO.Swagger.Model {
     /// </summary>
     /// <returns><c>true</c>, if the products share the same Id, <c>false</c> otherwise.</returns>
     /// <param name="other">Another Product</param>
-    public bool Equals(Product other){
+    public bool Equals(WooProductDefinition other){
       if (other == null){
         return false;
       }
@@ -205,7 +205,7 @@ namespace IO.Swagger.Model {
         return false;
       }
 
-      Product productObj = obj as Product;
+      WooProductDefinition productObj = obj as WooProductDefinition;
       if (productObj == null){
         return false;
       }
@@ -289,7 +289,7 @@ namespace IO.Swagger.Model {
     /// </summary>
     [DataMember(Name="detailImages", EmitDefaultValue=false)]
     [JsonProperty(PropertyName = "detailImages")]
-    public List<ImageItem> DetailImages { get; set; }
+    public List<UrlItem> DetailImages { get; set; }
 
     /// <summary>
     /// Specifies the texture to render the product
@@ -297,7 +297,7 @@ namespace IO.Swagger.Model {
     /// <value>VisualizationTexture image</value>
     [DataMember(Name="visualizationTexture", EmitDefaultValue=false)]
     [JsonProperty(PropertyName = "visualizationTexture")]
-    public ImageItem VisualizationTexture { get; set; }
+    public UrlItem VisualizationTexture { get; set; }
 
     /// <summary>
     /// Gets or Sets MaterialType
