@@ -19,6 +19,8 @@ namespace Pelnoria.ComponentModel
         /// is not a template.
         /// </exception>
         /// <seealso cref="ConstructAs" />
+        public TemplateType Spawn<TemplateType>(Transform ParentTransform = null) where TemplateType : Widget => (TemplateType)Spawn(ParentTransform);
+
         public Widget Spawn(Transform ParentTransform = null)
         {
             // A template that failed Initialize, for example one nested under another template, is

@@ -10,8 +10,6 @@ using AdvancedInputFieldPlugin;
 
 using System.Diagnostics.CodeAnalysis;
 
-using IO.Swagger.Api;
-using IO.Swagger.Client;
 using IO.Swagger.Model;
 
 using Pelnoria;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Pelnoria;
+using MagicAutoLinker = Pelnoria.MagicAutoLinker;
 using Pelnoria.ComponentModel;
 using Pelnoria.WindowsAndWidgets.Forms;
 using TMPro;

@@ -1,5 +1,6 @@
 using System;
 using Pelnoria;
+using MagicAutoLinker = Pelnoria.MagicAutoLinker;
 using Pelnoria.ComponentModel;
 using Pelnoria.WindowsAndWidgets.Forms;
 using TMPro;
@@ -65,7 +66,7 @@ class RegisterView : ViewWithHeader
         ErrorLabel.text = string.Empty;
     }
 
-    private void RegisterView_Shown(object Sender, EventArgs E) => MainView.SlideHorizontal(this, true);
+    private void RegisterView_Shown(object Sender, EventArgs E) => MainView.SlideHorizontal(this, true, true);
 
     /// <summary>
     /// Closing is cancelled once so the slide-out can play, then finished from the slide callback.

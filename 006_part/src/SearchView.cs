@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Pelnoria;
+using Pelnoria.ComponentModel;
 using Pelnoria.MagicAutoLinker;
 using Pelnoria.Waitress;
 using Pelnoria.WindowsAndWidgets.Forms;

@@ -6,7 +6,6 @@ using Pelnoria.ComponentModel;
 using Pelnoria.WindowsAndWidgets.Forms;
 using Pelnoria.MagicAutoLinker;
 
-using Mobile.Scripts.Entity.Context;
 
 using UnityEngine;
 using UnityEngine.UI;
@@ -83,7 +82,7 @@ internal class TabBar : Control, IInternalsProvider
 		FavoritesButton.Click += TabButton_Click;
 		ShoppingCartButton.Click += TabButton_Click;
 
-		Singleton<DataLayer>.Instance.Cart.Entries.CollectionChanged += CartEntries_CollectionChanged;
+		((INotifyCollectionChanged)Singleton<DataLayer>.Instance.Cart.Entries).CollectionChanged += CartEntries_CollectionChanged;
 		// Called once by hand so the badge matches the cart before any change arrives; the handler
 		// ignores both arguments.
 		CartEntries_CollectionChanged(null, null);
@@ -93,7 +92,7 @@ internal class TabBar : Control, IInternalsProvider
 	{
 		// Unsubscribes because the cart outlives this bar and would otherwise keep calling into a
 		// disposed control.
-		Singleton<DataLayer>.Instance.Cart.Entries.CollectionChanged -= CartEntries_CollectionChanged;
+		((INotifyCollectionChanged)Singleton<DataLayer>.Instance.Cart.Entries).CollectionChanged -= CartEntries_CollectionChanged;
 	}
 
 	/// <summary>

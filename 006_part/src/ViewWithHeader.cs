@@ -35,9 +35,9 @@ internal abstract class ViewWithHeader : Window, IInternalsProvider
 		set
 		{
 			_Title = value;
-			// Before the driver is initialized the frame may not exist yet, so the title stays
-			// dirty and is applied on the next update.
-			if (Driver.SerializationState == SerializationState.Initialized)
+			// While the driver deserializes, the frame may not exist yet, so the title stays dirty
+			// and is applied on the next update.
+			if (Driver.SerializationState == SerializationState.None)
 				SetHeaderTitle();
 		}
 	}

@@ -67,6 +67,8 @@ namespace Pelnoria
             Other.offsetMax = RectTransform.offsetMax;
         }
 
+        public static RectTransform AsRectTransform(this Transform Transform) => (RectTransform)Transform;
+
         public static void SetLocalPositionX(this Transform Transform, float X)
         {
             var Position = Transform.localPosition;

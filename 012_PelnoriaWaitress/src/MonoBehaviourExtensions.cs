@@ -40,6 +40,18 @@ namespace Pelnoria.Waitress
             new Timer().Wait(Host, Time, Count, Unscaled, Elapsed);
 
         /// <summary>
+        /// Calls Done at the end of the current frame, once everything else in it has run.
+        /// </summary>
+        public static Coroutine WaitForEndOfCurrentFrame(this MonoBehaviour Host, EventHandler Done) =>
+            Host.StartCoroutine(RunAtEndOfFrame(Done));
+
+        private static IEnumerator RunAtEndOfFrame(EventHandler Done)
+        {
+            yield return new WaitForEndOfFrame();
+            Done?.Invoke(null, EventArgs.Empty);
+        }
+
+        /// <summary>
         /// Calls Done in the next frame.
         /// </summary>
         public static Coroutine WaitForNextFrame(this MonoBehaviour Host, EventHandler Done) => new Framer().Wait(Host, false, Done);

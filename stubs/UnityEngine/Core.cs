@@ -57,7 +57,13 @@ namespace UnityEngine
         public static RuntimePlatform platform => isEditor ? RuntimePlatform.LinuxEditor : RuntimePlatform.Android;
 
         /// <summary>From the setting APP_PERSISTENT_DATA_PATH, else a folder in the user's local data.</summary>
-        public static string persistentDataPath { get; set; } = Environment.GetEnvironmentVariable("APP_PERSISTENT_DATA_PATH")
+        public static string persistentDataPath
+        {
+            get => Directory.CreateDirectory(m_PersistentDataPath).FullName;
+            set => m_PersistentDataPath = value;
+        }
+
+        private static string m_PersistentDataPath = Environment.GetEnvironmentVariable("APP_PERSISTENT_DATA_PATH")
             ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "StoneShopApp");
 
         public static string streamingAssetsPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");

@@ -219,8 +219,29 @@ namespace UnityEngine
         public byte[] data => Encoding.UTF8.GetBytes(string.Join("&", Fields.Select(F => WWW.EscapeURL(F.Key) + "=" + WWW.EscapeURL(F.Value))));
     }
 
-    public class WWW
+    /// <summary>
+    /// The engine's older download object: a local file is read at once, an address is fetched
+    /// through UnityWebRequest; a coroutine can wait on it.
+    /// </summary>
+    public class WWW : CustomYieldInstruction
     {
+        private readonly Networking.UnityWebRequest Request;
+        private readonly byte[] FileBytes;
+
+        public WWW(string url)
+        {
+            if (Uri.TryCreate(url, UriKind.Absolute, out var Address) && !Address.IsFile)
+                Request = Networking.UnityWebRequest.Get(url).SendWebRequest().webRequest;
+            else
+                FileBytes = System.IO.File.ReadAllBytes(Address?.LocalPath ?? url);
+        }
+
+        public bool isDone => Request?.isDone ?? true;
+
+        public byte[] bytes => FileBytes ?? Request.downloadHandler.data;
+
+        public override bool keepWaiting => !isDone;
+
         /// <summary>Escapes the text for a URL: spaces become '+', other reserved characters %XX.</summary>
         public static string EscapeURL(string s) => WebUtility.UrlEncode(s);
     }

@@ -299,3 +299,17 @@ namespace UnityEngine
         }
     }
 }
+
+namespace UnityEngine
+{
+    /// <summary>A colour in bytes, as the engine's Color32.</summary>
+    [Serializable]
+    public struct Color32
+    {
+        public byte r, g, b, a;
+
+        public Color32(byte R, byte G, byte B, byte A) { r = R; g = G; b = B; a = A; }
+
+        public static implicit operator Color(Color32 C) => new Color(C.r / 255f, C.g / 255f, C.b / 255f, C.a / 255f);
+    }
+}
