@@ -41,11 +41,12 @@ namespace UnityEngine
 
         public bool activeSelf => m_ActiveSelf;
 
-        public bool activeInHierarchy => m_ActiveSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        /// <summary>Never for an asset's objects, which are not in the scene.</summary>
+        public bool activeInHierarchy => m_ActiveSelf && (transform.parent == null ? !IsAsset : transform.parent.gameObject.activeInHierarchy);
 
-        public SceneManagement.Scene scene => new SceneManagement.Scene(!IsAsset);
+        public SceneManagement.Scene scene => new SceneManagement.Scene(!transform.root.gameObject.IsAsset);
 
-        /// <summary>Set for objects kept as assets (registered resources), which are not in the scene.</summary>
+        /// <summary>Set for objects kept as assets (registered resources, prefabs), which are not in the scene.</summary>
         internal bool IsAsset;
 
         internal void SetActiveSilently(bool Value) => m_ActiveSelf = Value;

@@ -110,7 +110,17 @@ namespace UnityEngine
     {
         private static readonly Dictionary<string, Object> Assets = new Dictionary<string, Object>();
 
-        public static void Register(string Path, Object Asset) => Assets[Path] = Asset;
+        /// <summary>An object registered here is an asset: a game object leaves the scene and becomes a prefab.</summary>
+        public static void Register(string Path, Object Asset)
+        {
+            Assets[Path] = Asset;
+            if (Asset is GameObject Prefab)
+            {
+                Prefab.transform.SetParent(null, false);
+                Prefab.IsAsset = true;
+                EngineLoop.RemoveRoot(Prefab);
+            }
+        }
 
         public static Object Load(string Path) => Assets.TryGetValue(Path, out var Asset) && Asset ? Asset : null;
 

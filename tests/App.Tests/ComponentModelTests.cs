@@ -89,32 +89,6 @@ namespace App.Tests
         /// <summary>Sets a serialized field the way the editor's inspector does.</summary>
         internal static void Set(object Target, string Field, object Value) =>
             Target.GetType().GetField(Field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(Target, Value);
-
-        private static bool DefaultsBuilt;
-
-        /// <summary>The WindowsAndWidgetsDefaults asset: the skin with its window frame, and the templates.</summary>
-        internal static void Defaults()
-        {
-            if (DefaultsBuilt)
-                return;
-            DefaultsBuilt = true;
-            var Defaults = ScriptableObject.CreateInstance<Pelnoria.WindowsAndWidgets.Defaults>();
-            Resources.Register("WindowsAndWidgetsDefaults", Defaults);
-            var Skin = ScriptableObject.CreateInstance<Pelnoria.WindowsAndWidgets.Forms.Skin>();
-            var Frame = Widget(typeof(Pelnoria.WindowsAndWidgets.Forms.WindowFrame), "WindowFrame", Template: true);
-            Child(Frame.transform, "CloseButton", typeof(UnityEngine.UI.Button));
-            Child(Frame.transform, "Viewport");
-            Frame.gameObject.SetActive(true);
-            Set(Skin, "_WindowFrame", Frame);
-            Set(Defaults, "_Skin", Skin);
-            var Window = Widget(typeof(Pelnoria.WindowsAndWidgets.Forms.Window), "Window", Template: true,
-                Configure: W => ((Pelnoria.WindowsAndWidgets.Forms.Window)W).CloseButton = true);
-            Window.gameObject.SetActive(true);
-            Set(Defaults, "_WindowTemplate", Window);
-            var Control = Widget(typeof(Pelnoria.WindowsAndWidgets.Forms.Control), "Control", Template: true);
-            Control.gameObject.SetActive(true);
-            Set(Defaults, "_ControlTemplate", Control);
-        }
     }
 
     public class ComponentModelTests : IDisposable

@@ -18,7 +18,7 @@ namespace App.Tests
 
     public class WindowsTests
     {
-        public WindowsTests() => Build.Defaults();
+        public WindowsTests() => AppScene.BuildDefaults();
 
         private static Window NewWindow(List<string> Log, bool Autoshow = false)
         {
