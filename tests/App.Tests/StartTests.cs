@@ -1,0 +1,149 @@
+using System.Collections.Generic;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using static App.Tests.AppRun;
+
+namespace App.Tests
+{
+    /// <summary>The start, welcome, log in, register and profile screens, through the app's scene and the server stand-in.</summary>
+    [Collection("Server")]
+    public class StartTests
+    {
+        private readonly ServerFixture Fixture;
+
+        public StartTests(ServerFixture Fixture)
+        {
+            this.Fixture = Fixture;
+            AppConfig.ServiceUrl = Fixture.Url + "/wp-json";
+            Start();
+        }
+
+        private static void LogIn(string Name, string Password)
+        {
+            Tap("LoginButton");
+            Host.Type("UserNameTextBox", Name);
+            Host.Type("PasswordTextBox", Password);
+            Tap("LoginView(Clone)/LoginButton", () => !Shown("BusyIcon"));
+        }
+
+        [Fact]
+        public void StartShowsTheHomeTabHighlightedAndTheWelcomeViewOnce()
+        {
+            Assert.True(Shown("HomeView(Clone)"));
+            Assert.True(Shown("HomeView(Clone)/Frame/LogoImage"));
+            Assert.Equal(new Color(0.93f, 0.45f, 0.13f), Get<Image>("HomeButtonImage").color);
+            Assert.Equal(Color.white, Get<Image>("OffersButtonImage").color);
+            Assert.True(Shown("WelcomeView(Clone)"));
+
+            Tap("GuestButton");
+            Assert.False(Shown("WelcomeView(Clone)"));
+            Tap("HomeButton");
+            Assert.True(Shown("HomeView(Clone)"));
+            Assert.False(Shown("WelcomeView(Clone)"));
+        }
+
+        [Fact]
+        public void WelcomeLeadsToLogInAndRegister()
+        {
+            Tap("RegisterButton");
+            Assert.True(Shown("RegisterView(Clone)"));
+            Tap("RegisterView(Clone)/LoginButton");
+            Assert.False(Shown("RegisterView(Clone)"));
+            Assert.True(Shown("LoginView(Clone)"));
+            Tap("LoginView(Clone)/Frame/CloseButton");
+            Assert.True(Shown("WelcomeView(Clone)"));
+        }
+
+        [Fact]
+        public void RegisterChecksThePasswordsShowsServerErrorsAndOpensTheProfile()
+        {
+            Tap("RegisterButton");
+            Host.Type("UserNameTextBox", "demo");
+            Host.Type("EmailTextBox", "someone@example.com");
+            Host.Type("PasswordTextBox", "pw-123456");
+            Host.Type("ConfirmPasswordTextBox", "pw-654321");
+            Tap("RegisterView(Clone)/RegisterButton");
+            Assert.Equal("Password and Confirm Password don't match", Host.Text("ErrorLabel"));
+            Assert.False(Shown("BusyIcon"));
+
+            Host.Type("ConfirmPasswordTextBox", "pw-123456");
+            Tap("RegisterView(Clone)/RegisterButton", () => !Shown("BusyIcon"));
+            Assert.Equal("Sorry, that username already exists!", Host.Text("ErrorLabel"));
+            Assert.True(Get<CanvasGroup>("RegisterView(Clone)").interactable);
+
+            Host.Type("UserNameTextBox", "screen-newcomer");
+            Host.Type("EmailTextBox", "screen-newcomer@example.com");
+            Tap("RegisterView(Clone)/RegisterButton", () => Shown("UserProfileView(Clone)"));
+            Run.Until(() => Host.Text("UserNameLabel") == "screen-newcomer");
+            Assert.False(Shown("RegisterView(Clone)"));
+        }
+
+        [Fact]
+        public void LogInShowsWrongPasswordUnlocksOpensForgotPasswordAndCloses()
+        {
+            var Opened = new List<string>();
+            Application.URLOpened += Opened.Add;
+            LogIn("demo", "wrong");
+            Assert.Equal("Username or password is incorrect!", Host.Text("ErrorLabel"));
+            Assert.True(Get<CanvasGroup>("LoginView(Clone)").interactable);
+
+            Tap("ForgotPasswordButton");
+            Application.URLOpened -= Opened.Add;
+            Assert.Equal(new[] { "https://shop.example/wp/my-account/lost-password" }, Opened);
+
+            Host.Type("PasswordTextBox", "demo1234");
+            Tap("LoginView(Clone)/LoginButton", () => !Shown("LoginView(Clone)"));
+            Assert.True(WooClient.Instance.Authenticator.IsAuthenticated);
+        }
+
+        [Fact]
+        public void ProfileShowsSavesChangesPasswordAndLogsOut()
+        {
+            Tap("GuestButton");
+            Tap("UserProfileButton");
+            Assert.True(Shown("WelcomeView(Clone)"));
+            Tap("RegisterButton");
+            Host.Type("UserNameTextBox", "profiler");
+            Host.Type("EmailTextBox", "profiler@example.com");
+            Host.Type("PasswordTextBox", "old-pw-1");
+            Host.Type("ConfirmPasswordTextBox", "old-pw-1");
+            Tap("RegisterView(Clone)/RegisterButton", () => Shown("UserProfileView(Clone)") && Host.Text("UserNameLabel") == "profiler");
+
+            Host.Type("FirstNameTextBox", "Pat");
+            Host.Type("LastNameTextBox", "Rofiler");
+            Tap("SaveChangesButton", () => Shown("ConfirmationDialog"));
+            Assert.Equal("Rofiler", WooClient.Instance.Authenticator.UserProfile.LastName);
+
+            Tap("ChangePasswordButton");
+            Host.Type("OldPasswordTextBox", "old-pw-1");
+            Host.Type("NewPasswordTextBox", "new-pw-1");
+            Host.Type("ConfirmPasswordTextBox", "new-pw-2");
+            Tap("ChangePasswordView(Clone)/ChangePasswordButton");
+            Assert.Equal("New Password and Confirm Password don't match", Host.Text("ChangePasswordView(Clone)/ErrorLabel"));
+            Host.Type("ConfirmPasswordTextBox", "new-pw-1");
+            Host.Type("OldPasswordTextBox", "wrong");
+            Tap("ChangePasswordView(Clone)/ChangePasswordButton", () => !Shown("ChangePasswordView(Clone)/BusyIcon"));
+            Assert.Equal("The current password you entered is incorrect.", Host.Text("ChangePasswordView(Clone)/ErrorLabel"));
+            Host.Type("OldPasswordTextBox", "old-pw-1");
+            Tap("ChangePasswordView(Clone)/ChangePasswordButton", () => !Shown("ChangePasswordView(Clone)"));
+
+            Tap("LogoutButton");
+            Assert.False(WooClient.Instance.Authenticator.IsAuthenticated);
+            Assert.True(Shown("WelcomeView(Clone)"));
+            Assert.False(Shown("UserProfileView(Clone)"));
+        }
+
+        [Fact]
+        public void TilesAndRemnantsAreComingSoon()
+        {
+            Tap("GuestButton");
+            Tap("TilesButton");
+            Assert.True(Shown("ComingSoonView(Clone)"));
+            Tap("ComingSoonView(Clone)/Frame/CloseButton");
+            Tap("RemnantsButton");
+            Assert.True(Shown("ComingSoonView(Clone)"));
+        }
+    }
+}
