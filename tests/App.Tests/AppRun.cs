@@ -6,13 +6,14 @@ namespace App.Tests
     /// <summary>The app as the Player runs it: its scene built anew, logged out, and a finger.</summary>
     internal static class AppRun
     {
-        internal static void Start()
+        internal static void Start(bool LoggedOut = true)
         {
             foreach (var Root in EngineLoop.SceneRoots)
                 Object.DestroyImmediate(Root);
             AppMaster.WelcomeViewShownOnce = false;
             typeof(MainView).GetProperty("CurrentTab", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-            WooClient.Instance.Logout();
+            if (LoggedOut)
+                WooClient.Instance.Logout();
             AppScene.Build();
             Settle();
         }

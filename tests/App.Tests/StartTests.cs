@@ -45,6 +45,19 @@ namespace App.Tests
         }
 
         [Fact]
+        public void StartFetchesConfigurationAndTiersAndAStoredLoginRefreshesTheProfile()
+        {
+            LogIn("demo", "demo1234");
+            System.IO.File.Delete(IO.Swagger.Model.ConfigurationAPIResult.CachedConfigurationFilPath);
+            DataLayer.DefaultSearchDistanceMiles = 0;
+            Start(LoggedOut: false);
+            Run.Until(() => WooClient.Instance.Authenticator.UserProfile != null && WooClient.PriceTiers != null);
+            Assert.Equal("Dana", WooClient.Instance.Authenticator.UserProfile.FirstName);
+            Run.Until(() => System.IO.File.Exists(IO.Swagger.Model.ConfigurationAPIResult.CachedConfigurationFilPath));
+            Assert.Equal(50, DataLayer.DefaultSearchDistanceMiles);
+        }
+
+        [Fact]
         public void WelcomeLeadsToLogInAndRegister()
         {
             Tap("RegisterButton");
