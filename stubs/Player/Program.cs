@@ -20,6 +20,11 @@ internal static class Player
   slide NAME VALUE          move the slider NAME to VALUE
   toggle NAME on|off        switch the toggle NAME
   scroll NAME POSITION      scroll the list NAME to POSITION (1 = top, 0 = bottom)
+  touch X Y                 a finger taps the screen at pixel X Y ((0, 0) is the bottom left of the 1080 x 1920 screen)
+  drag X Y DX DY            one finger lands at X Y and moves by DX DY pixels (right and up are positive)
+  drag NAME DX DY           the same from where the object NAME is on the screen (e.g. HeightHandle)
+  turn X Y DEGREES          two fingers: one held at X Y, the other circling it by DEGREES (counter-clockwise)
+  turn NAME DEGREES         the same with the held finger on the object NAME
   pause | resume            send the app to the background and back
   wait SECONDS              let time pass
   quit";
@@ -99,6 +104,16 @@ internal static class Player
         if (Words.Length == 0)
             return;
         string Rest(int From) => string.Join(" ", Words.Skip(From));
+        float Float(int At) => float.Parse(Words[At], CultureInfo.InvariantCulture);
+        // A screen point: two numbers, or an object's name; Next is the word after it.
+        int Next = 3;
+        Vector2 Point()
+        {
+            if (float.TryParse(Words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out _))
+                return new Vector2(Float(1), Float(2));
+            Next = 2;
+            return Host.ScreenPoint(Words[1]);
+        }
         switch (Words[0].ToLowerInvariant())
         {
             case "help": Console.WriteLine(Help); break;
@@ -113,6 +128,15 @@ internal static class Player
                 Host.Pause(Words[0] == "pause");
                 break;
             case "tap": Host.Tap(Rest(1)); break;
+            case "touch": Host.TouchAt(Point()); break;
+            case "drag":
+                var From = Point();
+                Host.Drag(From, new Vector2(Float(Next), Float(Next + 1)));
+                break;
+            case "turn":
+                var At = Point();
+                Host.Turn(At, Float(Next));
+                break;
             case "type": Host.Type(Words[1], Rest(2)); break;
             case "slide": Host.Set(Words[1], float.Parse(Words[2], CultureInfo.InvariantCulture), "value"); break;
             case "toggle": Host.Set(Words[1], Words[2] == "on", "isOn"); break;

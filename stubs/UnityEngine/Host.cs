@@ -10,7 +10,7 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
-    public static class Host
+    public static partial class Host
     {
         private static IEnumerable<Transform> Active(Transform Transform)
         {
@@ -135,6 +135,10 @@ namespace UnityEngine
             }
             if (Component is IPointerClickHandler)
                 return (Read("interactable") as bool? ?? true) ? "[tap]" : "[tap, off]";
+            if (Component is IPointerDownHandler)
+                return $"[press at ({Component.transform.position.x:F0}, {Component.transform.position.y:F0})]";
+            if (Component is IScreenFact Described)
+                return Described.Fact;
             var Text = (Read("text") ?? Read("Text")) as string;
             if (Text != null && (Component.GetType().GetProperty("OnValueChanged") != null || Component.GetType().Name.Contains("Input")))
                 return $"[field \"{Text}\"]";

@@ -145,6 +145,15 @@ namespace UnityEngine
             return new Quaternion(N.x * S, N.y * S, N.z * S, Mathf.Cos(Half));
         }
 
+        /// <summary>The turn about the axis square to both directions; directions that are opposite turn about any such axis.</summary>
+        public static Quaternion FromToRotation(Vector3 From, Vector3 To)
+        {
+            var Axis = Vector3.Cross(From, To);
+            if (Axis.sqrMagnitude < 1E-12f)
+                Axis = Vector3.Cross(From, Mathf.Abs(From.x) < 0.9f ? Vector3.right : Vector3.up);
+            return AngleAxis(Vector3.Angle(From, To), Axis);
+        }
+
         public static Quaternion Inverse(Quaternion Q) => new Quaternion(-Q.x, -Q.y, -Q.z, Q.w);
 
         public static Quaternion LookRotation(Vector3 Forward, Vector3 Up)

@@ -39,6 +39,7 @@ namespace UnityEngine
                 return;
             bool WasActive = gameObject.activeInHierarchy;
             var Position = position;
+            var Rotation = rotation;
             var OldParent = m_Parent;
             OldParent?.Children.Remove(this);
             m_Parent = Parent;
@@ -50,7 +51,10 @@ namespace UnityEngine
                 Parent.Children.Add(this);
             }
             if (WorldPositionStays)
+            {
                 position = Position;
+                rotation = Rotation;
+            }
             foreach (var Transform in Subtree().ToList())
                 SendToComponents(Transform, "OnTransformParentChanged");
             if (OldParent) SendToComponents(OldParent, "OnTransformChildrenChanged");
@@ -172,11 +176,11 @@ namespace UnityEngine
 
         public Vector3 lossyScale => m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
 
-        public Vector3 forward => rotation * Vector3.forward;
+        public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
 
         public Vector3 right => rotation * Vector3.right;
 
-        public Vector3 up => rotation * Vector3.up;
+        public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
 
         public Vector3 TransformPoint(Vector3 Point) => position + rotation * Vector3.Scale(lossyScale, Point);
 
@@ -192,6 +196,8 @@ namespace UnityEngine
         public void Translate(Vector3 Translation) => localPosition += localRotation * Translation;
 
         public void Rotate(Vector3 EulerAngles) => localRotation = localRotation * Quaternion.Euler(EulerAngles);
+
+        public void Rotate(float X, float Y, float Z) => Rotate(new Vector3(X, Y, Z));
 
         public void LookAt(Vector3 Target) => rotation = Quaternion.LookRotation(Target - position, Vector3.up);
     }

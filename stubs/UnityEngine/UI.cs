@@ -31,6 +31,8 @@ namespace UnityEngine.EventSystems
     public class PointerEventData
     {
         public Vector2 position { get; set; }
+
+        public RaycastResult pointerCurrentRaycast { get; set; }
     }
 
     public abstract class UIBehaviour : MonoBehaviour
@@ -97,7 +99,7 @@ namespace UnityEngine.UI
 
         public virtual Color color { get => m_Color; set => m_Color = value; }
 
-        public bool raycastTarget { get; set; } = true;
+        [field: SerializeField] public bool raycastTarget { get; set; } = true;
     }
 
     public class MaskableGraphic : Graphic { }

@@ -81,6 +81,7 @@ namespace IO.Swagger.Model {
       var model = new VisualizationModel(){
         Size = this.Size,
         Finish = this.Finish,
+        ProductType = this.ProductTypeAsEnum,
         TextureImage = new UrlItem(){
           Url = this.VisualizationTexture.Url
         }
