@@ -87,7 +87,7 @@ namespace UnityEngine
             Component.GetType().GetProperty(Name, BindingFlags.Instance | BindingFlags.Public)?.GetValue(Component);
 
         public static IList<string> OptionTexts(object Options) =>
-            ((System.Collections.IEnumerable)Options).Cast<object>().Select(Option => Option.GetType().GetField("text")?.GetValue(Option) as string).ToList();
+            ((System.Collections.IEnumerable)Options).Cast<object>().Select(Option => Option.GetType().GetProperty("text")?.GetValue(Option) as string).ToList();
 
         /// <summary>The active objects as an indented tree, each with what it shows.</summary>
         public static string Describe()
