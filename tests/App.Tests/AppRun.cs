@@ -38,6 +38,15 @@ namespace App.Tests
             Settle();
         }
 
+        /// <summary>Logs in through the welcome view's log in and waits for the answer.</summary>
+        internal static void LogIn(string Name, string Password)
+        {
+            Tap("LoginButton");
+            Host.Type("UserNameTextBox", Name);
+            Host.Type("PasswordTextBox", Password);
+            Tap("LoginView(Clone)/LoginButton", () => !Shown("BusyIcon"));
+        }
+
         internal static bool Shown(string Name)
         {
             try

@@ -5,9 +5,7 @@ using System.Net.Http;
 using System.Text.Json;
 using System.Threading;
 using IO.Swagger.Model;
-using TMPro;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 using static App.Tests.AppRun;
 
@@ -50,10 +48,7 @@ namespace App.Tests
             WooClient.Instance.RegisterUser(Name, Name + "@example.com", "pw-" + Name, E => Error = E);
             Run.Until(() => Error != null);
             WooClient.Instance.Logout();
-            Tap("LoginButton");
-            Host.Type("UserNameTextBox", Name);
-            Host.Type("PasswordTextBox", "pw-" + Name);
-            Tap("LoginView(Clone)/LoginButton", () => !Shown("LoginView(Clone)"));
+            LogIn(Name, "pw-" + Name);
         }
 
         /// <summary>An order placed on the web shop.</summary>

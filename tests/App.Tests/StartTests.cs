@@ -20,14 +20,6 @@ namespace App.Tests
             Start();
         }
 
-        private static void LogIn(string Name, string Password)
-        {
-            Tap("LoginButton");
-            Host.Type("UserNameTextBox", Name);
-            Host.Type("PasswordTextBox", Password);
-            Tap("LoginView(Clone)/LoginButton", () => !Shown("BusyIcon"));
-        }
-
         [Fact]
         public void StartShowsTheHomeTabHighlightedAndTheWelcomeViewOnce()
         {
