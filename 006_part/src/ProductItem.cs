@@ -103,7 +103,7 @@ internal class ProductItem : Control, IInternalsProvider
 	{
 		public Internals(ProductItem Owner) : base(Owner)
 		{
-			Initializing += Owner.ProductItem_Initializing;
+			base.Initializing += Owner.ProductItem_Initializing;
 		}
 
 		/// <summary>

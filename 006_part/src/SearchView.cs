@@ -156,7 +156,7 @@ internal class SearchView : Window
         {
             var SortingOptionButtonObject = UnityEngine.Object.Instantiate(SortingOptionTemplate, SortTab.transform);
             SortingOptionButtonObject.SetActive(true);
-            var SortingOptionButton = SortingOptionButtonObject.GetComponentInChildren<Toggle>();
+            var SortingOptionButton = SortingOptionButtonObject.GetComponentInChildren<Toggle>(true);
             SortingOptionButton.isOn = SortingOption.Key == SelectedSortingKey;
             var SortingOptionLabel = ((SortingOptionButton.transform).FindInDescendants("Label")).GetComponent<TextMeshProUGUI>();
             SortingOptionLabel.text = SortingOption.Value;

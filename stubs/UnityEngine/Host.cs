@@ -65,7 +65,17 @@ namespace UnityEngine
             Found.Set(Convert.ChangeType(Value, Found.Type, System.Globalization.CultureInfo.InvariantCulture));
         }
 
-        public static void Type(string Name, string Text) => Set(Name, Text, "text", "Text");
+        /// <summary>Replaces the field's text as typing does: a field that tells typing from code (SetText(text, true)) announces it.</summary>
+        public static void Type(string Name, string Text)
+        {
+            foreach (var Component in Find(Name).GetComponents<Component>())
+                if (Component.GetType().GetMethod("SetText", new[] { typeof(string), typeof(bool) }) is MethodInfo Typing)
+                {
+                    Typing.Invoke(Component, new object[] { Text, true });
+                    return;
+                }
+            Set(Name, Text, "text", "Text");
+        }
 
         public static (Func<object> Get, Action<object> Set, System.Type Type) Member(GameObject Target, params string[] Names)
         {
