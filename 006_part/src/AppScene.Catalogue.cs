@@ -1,13 +1,11 @@
 using System;
 using Pelnoria;
 using Pelnoria.ComponentModel;
-using Pelnoria.WindowsAndWidgets.Forms;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.UI.Extensions;
 using frame8.ScrollRectItemsAdapter.Util.GridView;
-using Button = Pelnoria.WindowsAndWidgets.Forms.Button;
 
 public static partial class AppScene
 {
@@ -66,7 +64,7 @@ public static partial class AppScene
             Find(View, "TopPanel").AsRectTransform().sizeDelta = new Vector2(1080, 160);
             var Price = Find(View, "PriceLimitSlider").GetComponent<Slider>();
             Price.wholeNumbers = true;
-            Price.maxValue = 500;
+            Price.maxValue = 5000;
             Find(View, "DistanceLimitSlider").GetComponent<Slider>().wholeNumbers = true;
 
             // One row per sorting option, one toggle of the sort tab's group each.
@@ -123,7 +121,11 @@ public static partial class AppScene
             Nest(View, "AddToCartButton", "AddToCartButtonNotification");
             Nest(View, "AddToCartButtonNotification", "AddToCartButtonNotificationText");
             Nest(View, "ProductImagesContainer", "ImagesScrollRect", "PageToggleGroup");
+            // The image pager spans the view's width, one square page per picture.
+            var Container = Find(View, "ProductImagesContainer").AsRectTransform();
+            (Container.anchorMin, Container.anchorMax, Container.pivot, Container.sizeDelta) = (Vector2.up, Vector2.one, new Vector2(0.5f, 1), new Vector2(0, 1080));
             var Images = Find(View, "ImagesScrollRect").gameObject;
+            Images.transform.AsRectTransform().Maximize();
             var ScrollRect = Images.GetComponent<ScrollRectEx>();
             ScrollRect.vertical = false;
             ScrollRect.viewport = Child(Images.transform, "Viewport").transform.AsRectTransform();

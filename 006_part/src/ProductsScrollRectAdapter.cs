@@ -63,6 +63,7 @@ public class ProductsScrollRectAdapter : GridAdapter<GridParams, ProductViewsHol
 		ViewsHolder.FinishLabel.text = string.Format("{0}cm,  {1}",
 			Model.Product.Size.Thickness,
 			AppMaster.UppercaseFirst(Model.Product.Finish));
+		CurrencyFixer.FixCurrencyFormat();
 		var PricePerUnit = Model.PriceInfo.PricePerUnit;
 		var NormalPricePerUnit = Model.PriceInfo.NormalPricePerUnit;
 		if (PricePerUnit.HasValue) {
