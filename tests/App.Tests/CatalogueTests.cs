@@ -274,10 +274,9 @@ namespace App.Tests
             Host.Type("CartPopupQuantityInputField", "6");
             Tap("CartPopupAddToCartButton");
             Assert.Equal(6, Cart.Entries.Single().Amount);
-            // The cart tab itself is another part's template: without it the tab can't open.
-            var Switch = Record.Exception(() => Host.Tap("CartPopupAddToCartButton"));
-            Settle();
-            Assert.True(Switch == null ? MainView.CurrentTab == MainView.Tab.ShoppingCart : ((MainView)AppMaster.MainViewTemplate).ShoppingCartTemplate == null);
+            Tap("CartPopupAddToCartButton");
+            Assert.Equal(MainView.Tab.ShoppingCart, MainView.CurrentTab);
+            Assert.True(Shown("ShoppingCart(Clone)"));
             Assert.Equal(Selected, Get<Image>("ShoppingCartButtonImage").color);
             Assert.False(Shown("AddToCartView(Clone)"));
         }

@@ -199,6 +199,9 @@ namespace App.Tests
             TapAndRecordLinks("OrderDetailsView(Clone)/SupportPhoneButton");
             TapAndRecordLinks("OrderDetailsView(Clone)/SupportEmailButton");
             Assert.Equal(new[] { "tel:+1 (214) 555-0142", "mailto:support@stonecatalog.example" }, Opened);
+            Tap("OrderItem(Clone)/ItemSelectButton");
+            Assert.Equal("Atlas Pure White Quartz", Host.Text("ProductDetailView(Clone)/NameLabel"));
+            Tap("ProductDetailView(Clone)/Frame/CloseButton");
             Tap("OrderDetailsView(Clone)/Frame/CloseButton");
             Assert.False(Shown("OrderDetailsView(Clone)"));
             Assert.True(Shown("OrderHistoryView(Clone)"));

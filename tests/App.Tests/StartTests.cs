@@ -31,8 +31,16 @@ namespace App.Tests
 
             Tap("GuestButton");
             Assert.False(Shown("WelcomeView(Clone)"));
+            Tap("OffersButton");
+            Assert.False(Shown("HomeView(Clone)"));
+            var Offers = Host.Find("ProductList(Clone)");
+            Assert.Equal((Color.white, new Color(0.93f, 0.45f, 0.13f)), (Get<Image>("HomeButtonImage").color, Get<Image>("OffersButtonImage").color));
+            Tap("OffersButton");
+            Assert.Same(Offers, Host.Find("ProductList(Clone)"));
+            Assert.False(Shown("ProductList(Clone)#2"));
             Tap("HomeButton");
             Assert.True(Shown("HomeView(Clone)"));
+            Assert.False(Shown("ProductList(Clone)"));
             Assert.False(Shown("WelcomeView(Clone)"));
         }
 

@@ -8,25 +8,28 @@ using static App.Tests.AppRun;
 namespace App.Tests
 {
     /// <summary>
-    /// The AR preview of a product, opened as the product detail's AR button does, with a product
-    /// from the server stand-in; the fingers on the screen through the host.
+    /// The AR preview of a product, opened from its detail by the AR button in the editor's play
+    /// mode, with a product from the server stand-in; the fingers on the screen through the host.
     /// </summary>
     [Collection("Server")]
-    public class VisualizerTests
+    public class VisualizerTests : System.IDisposable
     {
         private static readonly Vector2 Centre = new Vector2(540, 960), OnTheSlab = new Vector2(540, 1100);
 
         public VisualizerTests(ServerFixture Fixture)
         {
             AppConfig.ServiceUrl = Fixture.Url + "/wp-json";
+            Application.isEditor = true;
             Start();
         }
+
+        public void Dispose() => Application.isEditor = false;
 
         private static Transform VirtualObject => Host.Find("VirtualObject").transform;
 
         private static Transform Column => Host.Find("Column").transform;
 
-        /// <summary>What the AR button does: the product's model handed on, the preview made, the app hidden.</summary>
+        /// <summary>The product's detail, opened as the product list opens it, and its AR button tapped.</summary>
         private static void Open(string ProductId, int? HasSeenTips = 1)
         {
             if (HasSeenTips.HasValue)
@@ -34,9 +37,9 @@ namespace App.Tests
             ProductResult Result = null;
             WooClient.Instance.GetProduct(ProductId, Answer => Result = Answer);
             Run.Until(() => Result != null);
-            VisualizationManager.Instance.CurrentVisualizationModel = Result.Product.Product.VisualizationModelForProduct();
-            Object.Instantiate(AppScene.Visualizer(), Vector3.zero, Quaternion.identity);
-            AppMaster.SetMainAppVisible(false);
+            AppMaster.ProductDetailViewTemplate.Spawn<ProductDetailView>(AppMaster.UIRoot).Model = Result.Product;
+            Settle();
+            Tap("ARButton");
             Run.Until(() => Host.Describe().Contains("texture 16x16"));
             Settle();
         }
