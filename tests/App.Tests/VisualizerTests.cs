@@ -19,8 +19,10 @@ namespace App.Tests
         public VisualizerTests(ServerFixture Fixture)
         {
             AppConfig.ServiceUrl = Fixture.Url + "/wp-json";
-            Application.isEditor = true;
             Start();
+            // Set once the defaults exist: prefabs made in the editor's play mode would wait for
+            // its end, which another test sends.
+            Application.isEditor = true;
         }
 
         public void Dispose() => Application.isEditor = false;
