@@ -135,21 +135,19 @@ namespace App.Tests
         }
 
         [Fact]
-        public void TheGridKeepsAPageLoadedAheadOfTheRowsShown()
+        public void TheListLoadsAPageAheadOfTheRowsShownAndTheNextWhenScrolledNearTheEnd()
         {
-            Tap("OffersButton", Loaded);
-            var Adapter = Get<ProductsScrollRectAdapter>("ScrollRect");
-            var Deals = Enumerable.Range(0, Adapter.Data.LazyListLoader.Count).Select(I => Adapter.Data.LazyListLoader[I]).ToList();
-            var Pages = new SimulatedPagedDataProvider<WooProduct>(Enumerable.Repeat(Deals, 6).SelectMany(D => D).ToList(), 6);
-            Adapter.Data = new PageableLazyList<WooProduct>(Pages);
-            Adapter.Refresh();
+            Browse("FullSlabsButton", 1);
+            int Loaded() => Get<ProductsScrollRectAdapter>("ScrollRect").Data.LazyListLoader.Count;
+            Run.Until(() => Loaded() == 40);
             Settle();
-            Assert.Equal(2 * Pages.ItemsPerPage, Adapter.Data.LazyListLoader.Count);
+            Assert.Equal(40, Loaded());
 
             Host.Set("ScrollRect", 0f, "verticalNormalizedPosition");
+            Run.Until(() => Loaded() == 45);
+            Host.Set("ScrollRect", 0f, "verticalNormalizedPosition");
             Settle();
-            Assert.Equal(3 * Pages.ItemsPerPage, Adapter.Data.LazyListLoader.Count);
-            Assert.Equal(6, Names().Count);
+            Assert.Equal("Mesa Travertine", Names().Last());
         }
 
         [Fact]

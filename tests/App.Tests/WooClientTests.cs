@@ -140,14 +140,14 @@ namespace App.Tests
         {
             var List = new PageableLazyList<WooProduct>(new WooProductPagedDataProvider(new ProductSearchCriteria()));
             var Answers = new List<string>();
-            for (int Page = 0; Page < 3; Page++)
+            for (int Page = 0; Page < 5; Page++)
             {
                 int Before = Answers.Count;
                 List.FetchNextPage((Error, Products) => Answers.Add(Error + ":" + Products.Count));
                 Until(() => Answers.Count > Before);
             }
             int Total = List.LazyListLoader.Count;
-            Assert.Equal(new[] { ":20", ":" + (Total - 20), "unavailable:0" }, Answers);
+            Assert.Equal(new[] { ":20", ":20", ":20", ":" + (Total - 60), "unavailable:0" }, Answers);
             Assert.Equal(Total, Enumerable.Range(0, Total).Select(I => List.LazyListLoader[I].Id).Distinct().Count());
         }
 
