@@ -30,9 +30,10 @@ namespace UnityEngine
         /// </summary>
         public static GameObject Find(string Name)
         {
-            int Nth = 1;
             var Hash = Name.LastIndexOf('#');
-            if (Hash > 0 && int.TryParse(Name.Substring(Hash + 1), out Nth))
+            if (!(Hash > 0 && int.TryParse(Name.Substring(Hash + 1), out var Nth)))
+                Nth = 1;
+            else
                 Name = Name.Substring(0, Hash);
             var Matches = EngineLoop.SceneRoots.SelectMany(Root => Active(Root.transform))
                 .Where(T => T.name == Name || Path(T).EndsWith("/" + Name)).ToList();
