@@ -42,29 +42,13 @@ namespace Pelnoria.MagicAutoLinker
                         LinkFields(Value);
                         continue;
                     }
-                    var Found = Find(transform, Attribute.GameObjectName ?? Field.Name);
+                    var Found = transform.FindInDescendants(Attribute.GameObjectName ?? Field.Name);
                     var Linked = Found ? Resolve(Found.gameObject, Field.FieldType) : null;
                     if (Linked != null)
                         Field.SetValue(Owner, Linked);
                     else
                         Debug.LogWarning($"{nameof(AutoLinker)} found no {Field.FieldType.Name} for '{Field.Name}' under '{name}'.", this);
                 }
-        }
-
-        /// <summary>
-        /// The first object of the name under the given one, depth first.
-        /// </summary>
-        private static Transform Find(Transform Parent, string Name)
-        {
-            foreach (Transform Child in Parent)
-            {
-                if (Child.name == Name)
-                    return Child;
-                var Found = Find(Child, Name);
-                if (Found)
-                    return Found;
-            }
-            return null;
         }
 
         private static object Resolve(GameObject Target, Type Type)
