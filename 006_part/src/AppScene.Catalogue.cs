@@ -60,7 +60,7 @@ public static partial class AppScene
             Nest(View, "ColorToggleTemplate", "ColorToggleTemplateBackground");
             Nest(View, "FiltersScrollRectContent", "FilterTemplate");
             Nest(View, "SortTab", "SortingOptionTemplate");
-            Hide(View, "ApplyButton", "ApplyButton_Small", "CollapseButton");
+            Hide(View, "SortTab", "ApplyButton", "ApplyButton_Small", "CollapseButton");
             Find(View, "TopPanel").AsRectTransform().sizeDelta = new Vector2(1080, 160);
             var Price = Find(View, "PriceLimitSlider").GetComponent<Slider>();
             Price.wholeNumbers = true;

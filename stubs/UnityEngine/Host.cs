@@ -55,6 +55,10 @@ namespace UnityEngine
             var Handlers = Target.GetComponents<IPointerClickHandler>();
             if (Handlers.Length == 0)
                 throw new InvalidOperationException($"'{Target.name}' can't be tapped.");
+            // A canvas group on the object or above it that lets taps pass keeps the ray cast off it.
+            for (var Above = Target.transform; Above != null; Above = Above.parent)
+                if (Above.GetComponents<CanvasGroup>().Any(Group => !Group.blocksRaycasts))
+                    throw new InvalidOperationException($"'{Target.name}' can't be tapped now.");
             foreach (var Handler in Handlers)
                 Handler.OnPointerClick(new PointerEventData());
         }
@@ -66,13 +70,17 @@ namespace UnityEngine
             Found.Set(Convert.ChangeType(Value, Found.Type, System.Globalization.CultureInfo.InvariantCulture));
         }
 
-        /// <summary>Replaces the field's text as typing does: a field that tells typing from code (SetText(text, true)) announces it.</summary>
+        /// <summary>
+        /// Replaces the field's text as typing does: a field that tells typing from code (SetText(text, true)) announces it,
+        /// and one whose editing ends by hand (ManualDeselect) ends it, as a tap elsewhere does.
+        /// </summary>
         public static void Type(string Name, string Text)
         {
             foreach (var Component in Find(Name).GetComponents<Component>())
                 if (Component.GetType().GetMethod("SetText", new[] { typeof(string), typeof(bool) }) is MethodInfo Typing)
                 {
                     Typing.Invoke(Component, new object[] { Text, true });
+                    Component.GetType().GetMethod("ManualDeselect", System.Type.EmptyTypes)?.Invoke(Component, null);
                     return;
                 }
             Set(Name, Text, "text", "Text");
@@ -90,9 +98,9 @@ namespace UnityEngine
             throw new InvalidOperationException($"'{Target.name}' has no {string.Join(" or ", Names)}.");
         }
 
-        /// <summary>The text that the object shows, or null.</summary>
+        /// <summary>The text that the object shows (a field's rendered text), or null.</summary>
         public static string Text(string Name) =>
-            Find(Name).GetComponents<Component>().Select(C => ReadProperty(C, "text") ?? ReadProperty(C, "Text")).OfType<string>().FirstOrDefault();
+            Find(Name).GetComponents<Component>().Select(C => ReadProperty(C, "RenderedText") ?? ReadProperty(C, "text") ?? ReadProperty(C, "Text")).OfType<string>().FirstOrDefault();
 
         private static object ReadProperty(Component Component, string Name) =>
             Component.GetType().GetProperty(Name, BindingFlags.Instance | BindingFlags.Public)?.GetValue(Component);
@@ -150,7 +158,7 @@ namespace UnityEngine
                 return $"[press at ({Component.transform.position.x:F0}, {Component.transform.position.y:F0})]";
             if (Component is IScreenFact Described)
                 return Described.Fact;
-            var Text = (Read("text") ?? Read("Text")) as string;
+            var Text = (Read("RenderedText") ?? Read("text") ?? Read("Text")) as string;
             if (Text != null && (Component.GetType().GetProperty("OnValueChanged") != null || Component.GetType().Name.Contains("Input")))
                 return $"[field \"{Text}\"]";
             return string.IsNullOrEmpty(Text) ? null : $"\"{Text.Replace("\n", " / ")}\"";

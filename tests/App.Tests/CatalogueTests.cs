@@ -154,6 +154,7 @@ namespace App.Tests
         public void SearchTermPostcodeDistancePriceColoursFiltersAndSortingChangeTheListAndBackCancels()
         {
             Browse("FullSlabsButton", 1);
+            Assert.False(Shown("SortTab"));
             Host.Type("SearchTextBox", "granite");
             Apply();
             Assert.Equal(new[] { "Absolute Black Granite", "Kashmir White Granite" }, Names());
@@ -182,6 +183,7 @@ namespace App.Tests
             Assert.Equal(new[] { "Calacatta Gold Marble", "Fantasy Brown Marble" }, Names());
 
             Tap("SortButton");
+            Assert.False(Shown("SearchTab"));
             Host.Set("SortingOptionTemplate(Clone)#3", true, "isOn");
             Assert.False(Get<Toggle>("SortingOptionTemplate(Clone)#1").isOn);
             Tap("ApplyButton", Loaded);
@@ -242,7 +244,7 @@ namespace App.Tests
         }
 
         [Fact]
-        public void AddToCartStartsAtTheMinimumRejectsLessAddsUpdatesAndGoesToTheCart()
+        public void AddToCartKeepsTheQuantityBetweenTheMinimumAndWhatThereIsAddsUpdatesAndGoesToTheCart()
         {
             Browse("LiquidationButton", 2);
             Open("Atlas Pure White Quartz");
@@ -250,14 +252,14 @@ namespace App.Tests
             Assert.Equal(("3", "QUANTITY (MINIMUM 3)", "$2,280.00", "Add to Cart"),
                 (Host.Text("CartPopupQuantityInputField"), Host.Text("QuantityInputFieldLabel"), Host.Text("CartPopupSubtotalText"), Host.Text("AddToCartButtonText")));
 
+            // Typing ends with the field's filter: less than the minimum shows the minimum.
             Host.Type("CartPopupQuantityInputField", "2");
-            Assert.Equal("$2,280.00", Host.Text("CartPopupSubtotalText"));
-            Tap("CartPopupAddToCartButton");
+            Assert.Equal(("3", "$2,280.00"), (Host.Text("CartPopupQuantityInputField"), Host.Text("CartPopupSubtotalText")));
+            // An empty field lets taps pass through the button.
+            Host.Type("CartPopupQuantityInputField", "");
+            Assert.Throws<System.InvalidOperationException>(() => Host.Tap("CartPopupAddToCartButton"));
             Assert.Empty(Cart.Entries);
             Assert.Equal("Add to Cart", Host.Text("AddToCartButtonText"));
-            var Field = Get<AdvancedInputFieldPlugin.AdvancedInputField>("CartPopupQuantityInputField");
-            Field.ManualDeselect();
-            Assert.Equal("3", Field.RenderedText);
 
             Host.Type("CartPopupQuantityInputField", "5");
             Assert.Equal("$3,800.00", Host.Text("CartPopupSubtotalText"));
@@ -269,9 +271,10 @@ namespace App.Tests
             Tap("AddToCartView(Clone)/Frame/CloseButton");
             Tap("ProductDetailView(Clone)/BuyButton");
             Assert.Equal(("5", "Update"), (Host.Text("CartPopupQuantityInputField"), Host.Text("AddToCartButtonText")));
-            Host.Type("CartPopupQuantityInputField", "6");
+            // More than there is becomes what there is.
+            Host.Type("CartPopupQuantityInputField", "50");
             Tap("CartPopupAddToCartButton");
-            Assert.Equal(6, Cart.Entries.Single().Amount);
+            Assert.Equal(18, Cart.Entries.Single().Amount);
             Tap("CartPopupAddToCartButton");
             Assert.Equal(MainView.Tab.ShoppingCart, MainView.CurrentTab);
             Assert.True(Shown("ShoppingCart(Clone)"));

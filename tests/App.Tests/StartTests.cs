@@ -25,6 +25,7 @@ namespace App.Tests
         {
             Assert.True(Shown("HomeView(Clone)"));
             Assert.True(Shown("HomeView(Clone)/Frame/LogoImage"));
+            Assert.False(Shown("MainView(Clone)/Frame/CloseButton") || Shown("HomeView(Clone)/Frame/CloseButton"));
             Assert.Equal(new Color(0.93f, 0.45f, 0.13f), Get<Image>("HomeButtonImage").color);
             Assert.Equal(Color.white, Get<Image>("OffersButtonImage").color);
             Assert.True(Shown("WelcomeView(Clone)"));
