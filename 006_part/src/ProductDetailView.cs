@@ -258,13 +258,13 @@ internal class ProductDetailView : HierarchicalNavigationView
 		string ImageFilePath;
 		string ImageMIMEType = "image/";
 		// Shares the first detail image, or the thumbnail when there is none. The MIME type is
-		// "image/" plus the file extension.
+		// "image/" plus the file extension without its dot.
 		if (Model.Product.DetailImages.Count > 0) {
 		    ImageFilePath = Model.Product.DetailImages[0].LoadableTextureFilePath();
-			ImageMIMEType += Model.Product.DetailImages[0].GetExtension();
+			ImageMIMEType += Model.Product.DetailImages[0].GetExtension().TrimStart('.');
 		} else {
 		    ImageFilePath = Model.Product.Thumbnail.LoadableTextureFilePath();
-		    ImageMIMEType += Model.Product.Thumbnail.GetExtension();
+		    ImageMIMEType += Model.Product.Thumbnail.GetExtension().TrimStart('.');
         }
 
         NativeShare.Share("What do you think of this material? (Link: https://shop.example/wp/?p="+Model.Id+") It's called '"+Model.FriendlyName+"'. I found it on Raltaro, a mobile app for sourcing countertops and tiles.", ImageFilePath, "https://app.example/get", Model.FriendlyName + " at RaltaRo", ImageMIMEType);

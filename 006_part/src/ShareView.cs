@@ -46,7 +46,7 @@ class ShareView : ViewWithHeader
 	private void ShareView_Showing(object Sender, EventArgs E)
 	{
 		if(Singleton<WooClient>.Instance.Authenticator.IsAuthenticated) {
-			UserNameLabel.text = Singleton<WooClient>.Instance.Authenticator.UserProfile.FirstName + " " + Singleton<WooClient>.Instance.Authenticator.UserProfile.LastName;
+			UserNameLabel.text = Singleton<WooClient>.Instance.Authenticator.UserProfile?.FirstName + " " + Singleton<WooClient>.Instance.Authenticator.UserProfile?.LastName;
 		}
 		// Done stays hidden until the user has pressed Invite at least once.
 		DoneButton.Driver.gameObject.SetActive(false);

@@ -15,7 +15,7 @@ internal static class Player
     private const string Help = @"Commands (NAME is an object's name, or the end of its path, e.g. LoginView/LoginButton; add #N for the Nth match):
   show                      print the screen again
   tap NAME                  tap a button, toggle or other tappable object
-  type NAME TEXT            type TEXT into the input field NAME (replacing its text)
+  type NAME TEXT            type TEXT into the input field NAME (replacing its text), then end editing
   pick NAME OPTION          pick an option of the dropdown NAME, by its text or number (from 0)
   slide NAME VALUE          move the slider NAME to VALUE
   toggle NAME on|off        switch the toggle NAME

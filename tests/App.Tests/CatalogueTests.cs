@@ -225,7 +225,7 @@ namespace App.Tests
             Application.URLOpened -= Opened.Add;
             Assert.Equal(new[] { "tel:+1 (214) 555-0142" }, Opened);
             Tap("ProductDetailView(Clone)/ShareButton");
-            Assert.Contains(ServerFixture.Log, L => L.StartsWith("[NativeShare]") && L.Contains("It's called 'Barroca Soapstone'") && L.Contains("108-1.png"));
+            Assert.Contains(ServerFixture.Log, L => L.StartsWith("[NativeShare]") && L.Contains("It's called 'Barroca Soapstone'") && L.Contains("108-1.png") && L.Contains("type=\"image/png\""));
 
             foreach (var Container in new[] { "RelatedProductContainer", "MoreProductsFromSellerContainer" })
             {
@@ -319,8 +319,11 @@ namespace App.Tests
         }
 
         [Fact]
-        public void TheHeadersShareButtonSharesTheApp()
+        public void TheHeadersShareButtonSharesTheAppRightAfterALogIn()
         {
+            string Error = null;
+            WooClient.Instance.Login("demo", "demo1234", E => Error = E);
+            Run.Until(() => Error != null);
             File.Delete(Path.Combine(Application.persistentDataPath, "Image_to_share.png"));
             Tap("HomeView(Clone)/Frame/ShareButton");
             Assert.Equal("Share", Host.Text("ShareView(Clone)/Frame/TitleLabel"));
