@@ -100,7 +100,10 @@ namespace UnityEngine
 
         /// <summary>The text that the object shows (a field's rendered text), or null.</summary>
         public static string Text(string Name) =>
-            Find(Name).GetComponents<Component>().Select(C => ReadProperty(C, "RenderedText") ?? ReadProperty(C, "text") ?? ReadProperty(C, "Text")).OfType<string>().FirstOrDefault();
+            Find(Name).GetComponents<Component>().Select(ShownText).OfType<string>().FirstOrDefault();
+
+        private static object ShownText(Component Component) =>
+            ReadProperty(Component, "RenderedText") ?? ReadProperty(Component, "text") ?? ReadProperty(Component, "Text");
 
         private static object ReadProperty(Component Component, string Name) =>
             Component.GetType().GetProperty(Name, BindingFlags.Instance | BindingFlags.Public)?.GetValue(Component);
@@ -158,7 +161,7 @@ namespace UnityEngine
                 return $"[press at ({Component.transform.position.x:F0}, {Component.transform.position.y:F0})]";
             if (Component is IScreenFact Described)
                 return Described.Fact;
-            var Text = (Read("RenderedText") ?? Read("text") ?? Read("Text")) as string;
+            var Text = ShownText(Component) as string;
             if (Text != null && (Component.GetType().GetProperty("OnValueChanged") != null || Component.GetType().Name.Contains("Input")))
                 return $"[field \"{Text}\"]";
             return string.IsNullOrEmpty(Text) ? null : $"\"{Text.Replace("\n", " / ")}\"";
