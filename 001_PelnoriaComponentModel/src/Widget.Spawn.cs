@@ -81,13 +81,6 @@ namespace Pelnoria.ComponentModel
 
                 _IsTemplate = true;
                 _Internals.Initialized = true;
-
-                // Outside play mode this also ends any temporary deactivation that is still active
-                // on the template.
-                if (!Application.isPlaying)
-                {
-                    ExitPlayMode();
-                }
             }
         }
     }

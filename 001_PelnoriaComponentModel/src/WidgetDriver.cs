@@ -90,8 +90,6 @@ namespace Pelnoria.ComponentModel
 
         private static readonly Stack<object> ObjectStack = new Stack<object>();
 
-        private static readonly Dictionary<IList, int> ListLengths = new Dictionary<IList, int>();
-
         void ISerializationCallbackReceiver.OnAfterDeserialize()
         {
             SerializationState = SerializationState.Deserializing;
@@ -112,7 +110,9 @@ namespace Pelnoria.ComponentModel
                     // components use their stored type name.
                     DeserializationOverridingType = null;
 
-                    ListLengths.Clear();
+                    // A type without the driver constructor was cleared and logged by CreateWidget.
+                    if (_Widget == null)
+                        return;
 
                     DeserializeProperties(Widget, -1);
 
@@ -411,8 +411,9 @@ namespace Pelnoria.ComponentModel
                         else
                         {
                             Value = GetValue();
+                            // A new slot of a list holds null, so the element is created here.
                             if (Value == null)
-                                return;
+                                SetValue(Value = Activator.CreateInstance(Type));
                             DeserializeProperties(Value, Index);
                             // A struct is a copy taken from GetValue, so it must be written back
                             // after its members are restored; reference types were changed in
@@ -472,16 +473,9 @@ namespace Pelnoria.ComponentModel
                 SerializedProperty SerializedProperty = SerializedProperties[Index];
                 if (SerializedProperty.OwnerIndex != OwnerIndex)
                     continue;
-                // Elements are numbered in the order their entries appear, counted per list
-                // instance in ListLengths; the counter must be cleared before each deserialization
-                // or indices keep growing across runs.
-                int ElementIndex = 0;
-                if (ListLengths.ContainsKey(Owner))
-                    ElementIndex = ListLengths[Owner];
-                else
-                    ListLengths.Add(Owner, ElementIndex);
-
-                ListLengths[Owner] = ElementIndex + 1;
+                // Each element's entry is named by its index in the list, so a null element, which
+                // writes no entry, leaves the later ones at their own places.
+                int ElementIndex = int.Parse(SerializedProperty.Name, CultureInfo.InvariantCulture);
 
                 if (IsList)
                 {

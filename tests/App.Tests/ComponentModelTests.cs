@@ -13,6 +13,9 @@ namespace App.Tests
 {
     public enum Shade { Light, Dark }
 
+    [Serializable]
+    public class Slab { public string Name; }
+
     public class SampleWidget : Widget, IInternalsProvider
     {
         private readonly BaseClassExplicitInterfaceInvoker<SampleWidget> BaseInvoker = new BaseClassExplicitInterfaceInvoker<SampleWidget>();
@@ -25,6 +28,7 @@ namespace App.Tests
         public Color Tint { get; set; }
         public Vector2 Offset { get; set; }
         public List<string> Items { get; set; }
+        public List<Slab> Slabs { get; set; }
         public SampleWidget Other { get; set; }
         [SerializeField] private GameObject Target;
         public GameObject TargetObject { get => Target; set => Target = value; }
@@ -62,6 +66,11 @@ namespace App.Tests
     public class OtherSampleWidget : SampleWidget
     {
         protected OtherSampleWidget(WidgetDriver Driver) : base(Driver) { }
+    }
+
+    public class UnbuildableSampleWidget : SampleWidget
+    {
+        protected UnbuildableSampleWidget(WidgetDriver Driver, int Size) : base(Driver) { }
     }
 
     /// <summary>Builds widget objects the way the designer and the scene do.</summary>
@@ -117,7 +126,8 @@ namespace App.Tests
                 Sample.Shade = Shade.Dark;
                 Sample.Tint = new Color(0.2f, 0.4f, 0.6f);
                 Sample.Offset = new Vector2(3, 4);
-                Sample.Items = new List<string> { "a", "b" };
+                Sample.Items = new List<string> { "a", null, "b" };
+                Sample.Slabs = new List<Slab> { new Slab { Name = "Onyx" } };
                 Sample.TargetObject = Marker;
             });
             var Child = Build.Widget(typeof(SampleWidget), "Child", Driver.transform);
@@ -144,8 +154,10 @@ namespace App.Tests
             Assert.Equal(("Slab", 7, Shade.Dark), (Copy.Text, Copy.Count, Copy.Shade));
             Assert.Equal(new Color(0.2f, 0.4f, 0.6f), Copy.Tint);
             Assert.Equal(new Vector2(3, 4), Copy.Offset);
-            Assert.Equal(new[] { "a", "b" }, Copy.Items);
+            Assert.Equal(new[] { "a", null, "b" }, Copy.Items);
             Assert.NotSame(Template.Items, Copy.Items);
+            Assert.Equal("Onyx", Assert.Single(Copy.Slabs).Name);
+            Assert.NotSame(Template.Slabs[0], Copy.Slabs[0]);
             Assert.Same(Template.TargetObject, Copy.TargetObject);
             Assert.NotSame(Template.Other, Copy.Other);
             Assert.Equal("Inner", Copy.Other.Text);
@@ -179,6 +191,28 @@ namespace App.Tests
             Derived.gameObject.SetActive(true);
             Assert.Equal(Pelnoria.Strings.InvalidTypeConversion(nameof(OtherSampleWidget), nameof(SampleWidget)),
                 Assert.Throws<InvalidCastException>(() => SampleWidget.Construct<SampleWidget>(Derived.Widget)).Message);
+
+            // A type without the driver's constructor gives no widget, and the template stays usable.
+            Assert.Null(SampleWidget.Construct<UnbuildableSampleWidget>(Template));
+            Assert.Equal("Slab", ((SampleWidget)Template.Spawn()).Text);
+        }
+
+        [Fact]
+        public void SpawnOutsidePlayModeKeepsADeactivationItDidNotBegin()
+        {
+            Application.isPlaying = false;
+            var (Template, Root) = MakeTemplate();
+            Assert.True(Template.Driver.gameObject.activeSelf);
+
+            Assert.False(Template.Spawn(Root).Driver.gameObject.activeSelf);
+            Assert.True(Template.Driver.gameObject.activeSelf);
+
+            Template.Driver.BeginInstantiationAsInactive();
+            Template.Spawn(Root);
+            Assert.True(Template.Driver.TemporarilyDeactivatedForInstantiation);
+            Assert.False(Template.Driver.gameObject.activeSelf);
+            Template.Driver.EndInstantiationAsInactive();
+            Assert.True(Template.Driver.gameObject.activeSelf);
         }
 
         [Fact]
