@@ -28,8 +28,8 @@ namespace Pelnoria.Waitress.Extras
 		public static int Timeout;
 
 		/// <summary>
-		/// This is true from the first trial's request onward. Only Abort sets Request back to
-		/// null.
+		/// This is true from the first trial's request until the last trial has reported or Abort
+		/// is called, both of which set Request back to null.
 		/// </summary>
 		public bool Active
 		{
@@ -47,6 +47,15 @@ namespace Pelnoria.Waitress.Extras
 			// UnityWebRequest cannot be sent again. Headers are reapplied to every trial.
 			for (var TrialNo = 1; TrialNo <= TrialCount; ++TrialNo)
 			{
+				// Abort during the pause after a failed trial sets Request to null as well, and ends
+				// the trials the same way.
+				if (TrialNo > 1 && Request == null)
+				{
+					Aborted?.Invoke(false);
+
+					break;
+				}
+
 				Request = CreateRequest();
 
 				if (Headers != null)
@@ -124,7 +133,9 @@ namespace Pelnoria.Waitress.Extras
 				
 				// This is reached after a success or after the last trial's failure. A retry uses
 				// continue and skips it. With TrialCount 3 and two failures, the third trial is
-				// the one that reports.
+				// the one that reports. The disposed request is let go, so Abort is refused now.
+				Request = null;
+
 				break;
 			}
 		}

@@ -108,6 +108,32 @@ namespace App.Tests
 
             Assert.False(TimedOut.Value);
             Assert.Equal("WebRequest is not active.", Assert.Throws<InvalidOperationException>(Request.Abort).Message);
+
+            bool Completed = false;
+            var Finished = WebRequest.Get(Url + "/images/101-thumb.png", Done: _ => Completed = true);
+            Until(() => Completed);
+            Assert.False(Finished.Active);
+            Assert.Throws<InvalidOperationException>(Finished.Abort);
+        }
+
+        [Theory]
+        [InlineData(0f)]
+        [InlineData(0.5f)]
+        public void Abort_BetweenTrialsEndsTheTrials(float Interval)
+        {
+            string Closed = Silent(out var Listener);
+            Listener.Stop();
+            bool? TimedOut = null;
+            bool Done = false;
+            var Request = WebRequest.Get(Closed, Done: _ => Done = true, Aborted: Value => TimedOut = Value, TrialCount: 3, TrialInterval: Interval);
+            Until(() => ServerFixture.Log.Any(L => L.StartsWith($"Web request to '{Closed}' has failed and will retry")));
+            Request.Abort();
+            Until(() => TimedOut != null);
+            for (int Frame = 0; Frame < 60; Frame++)
+                EngineLoop.Frame();
+
+            Assert.Equal((false, false), (TimedOut.Value, Done));
+            Assert.Single(ServerFixture.Log, L => L.StartsWith($"Web request to '{Closed}' has failed and will retry"));
         }
     }
 }
