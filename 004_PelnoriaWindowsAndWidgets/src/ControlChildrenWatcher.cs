@@ -11,9 +11,11 @@ namespace Pelnoria.WindowsAndWidgets
     {
         [SerializeField, HideInInspector] internal WidgetDriver OwnerControlDriver;
         /// <summary>
-        /// Not serialized, so this is 0 after every load.
+        /// Not serialized, so OnEnable takes it again after every load.
         /// </summary>
         private int LastChildCount;
+
+        void OnEnable() => LastChildCount = transform.childCount;
 
         void OnTransformChildrenChanged()
         {

@@ -20,6 +20,7 @@ namespace Pelnoria.WindowsAndWidgets
             {
                 normalColor = Color.white,
                 pressedColor = Color.white,
+                selectedColor = Color.white,
                 disabledColor = Color.white,
                 highlightedColor = Color.white,
                 colorMultiplier = 1,

@@ -85,6 +85,17 @@ namespace App.Tests
             Build.Child(Broken.Driver.transform, "CloseButton", typeof(UnityEngine.UI.Button));
             var Error = Assert.Throws<MissingReferenceException>(() => Broken.Spawn(NewWindow(Log)));
             Assert.Equal(Pelnoria.WindowsAndWidgets.Strings.WindowFrameMustHaveViewport("BrokenFrame"), Error.Message);
+
+            var DefaultFrame = Defaults.Skin.WindowFrame;
+            Build.Set(Defaults.Skin, "_WindowFrame", null);
+            try
+            {
+                Assert.Null(ScriptableObject.CreateInstance<Skin>().WindowFrame);
+            }
+            finally
+            {
+                Build.Set(Defaults.Skin, "_WindowFrame", DefaultFrame.Driver);
+            }
         }
 
         [Fact]
@@ -166,6 +177,12 @@ namespace App.Tests
             Assert.Equal(new[] { First, Second }, new[] { Container.Controls[0], Container.Controls[1] });
             Second.Driver.transform.SetAsFirstSibling();
             Assert.Same(Second, Container.Controls[0]);
+
+            var Copy = (Control)UnityEngine.Object.Instantiate(Container.Driver).Widget;
+            var Moved = Copy.Driver.transform.GetChild(1);
+            Assert.Equal(2, Copy.Controls.Count);
+            Moved.SetAsFirstSibling();
+            Assert.Same(Moved, Copy.Controls[0].Driver.transform);
         }
     }
 }

@@ -44,7 +44,7 @@ namespace Pelnoria.WindowsAndWidgets.Forms
 
         public WindowFrame WindowFrame
         {
-            get => _WindowFrame?.Widget as WindowFrame ?? Defaults.Skin.WindowFrame;
+            get => _WindowFrame?.Widget as WindowFrame ?? Defaults.Skin._WindowFrame?.Widget as WindowFrame;
             set { ValidateNotReadOnly(); _WindowFrame = value?.Driver; }
         }
 

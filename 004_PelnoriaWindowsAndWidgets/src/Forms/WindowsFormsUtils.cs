@@ -9,7 +9,7 @@ namespace Pelnoria.WindowsAndWidgets.Forms
         {
             // A count of 35 is treated as 3.
             NumberOfBits %= 32;
-            return (Value << NumberOfBits) | (Value >> (32 - NumberOfBits));
+            return (Value << NumberOfBits) | (int)((uint)Value >> (32 - NumberOfBits));
         }
 
         public static bool SafeCompareStrings(String String1, String String2, Boolean IgnoreCase)
