@@ -70,6 +70,9 @@ internal class ProductList : Window {
 			ZoomedOnce = true;
 			MainView.ZoomControl(this);
 		}
+		// The search view's back button destroys it; the list then shows on without it.
+		if (!SearchView.Driver)
+			return;
 		SearchView.CloseButton = CloseButton;
 		SearchView.Shown += SearchView_Shown;
 		SearchView.Closing += SearchView_Closing;
@@ -94,10 +97,10 @@ internal class ProductList : Window {
 			SearchView.Shown -= SearchView_Shown;
 			SearchView.Closing -= SearchView_Closing;
 			// A visible search view is closed normally; a hidden one is destroyed only when the
-			// list itself is being destroyed with OK.
-			if (SearchView.Driver.gameObject.activeSelf)
+			// list itself is being destroyed with OK, and one that its back button destroyed is left.
+			if (SearchView.Driver && SearchView.Driver.gameObject.activeSelf)
 				SearchView.Close();
-			else if (DialogResult == Pelnoria.WindowsAndWidgets.Forms.DialogResult.OK && SearchView != null)
+			else if (DialogResult == Pelnoria.WindowsAndWidgets.Forms.DialogResult.OK && SearchView.Driver)
 				UnityEngine.Object.Destroy(SearchView.Driver.gameObject);
 			if (ProductDetail != null)
 				ProductDetail.Close();

@@ -192,6 +192,9 @@ namespace App.Tests
             Tap("BackButton");
             Assert.False(Shown("SearchView(Clone)"));
             Assert.Equal(2, Names().Count);
+            Tap("FavoritesButton");
+            Tap("HomeButton");
+            Assert.Equal(2, Names().Count);
         }
 
         [Fact]
