@@ -161,8 +161,8 @@ public class BaseAPIRequestHandler<T> : BaseAPIRequestHandler where T : APIResul
 
         try {
             // Parsed as an error block first even on HTTP errors, because the token-expiry code
-            // arrives in the body.
-            errorResult = (WPErrorResult)JsonConvert.DeserializeObject(textFromServer, typeof(WPErrorResult));
+            // arrives in the body. An empty or null body has no block and lands in the catch.
+            errorResult = (WPErrorResult)JsonConvert.DeserializeObject(textFromServer, typeof(WPErrorResult)) ?? throw new Exception("Empty body");
 
             // HTTP 403 is let through so its body can carry the invalid-token code; a body without
             // a Data block throws here and lands in the catch.

@@ -57,9 +57,10 @@ public class DataLayer : Singleton<DataLayer>
 
     private void OnConfigurationReceived(string Error, ConfigurationAPIResult result)
     {
-        // An empty or whitespace-only error string counts as success; only then is the
-        // configuration applied and written to the cache file.
-        if(string.IsNullOrWhiteSpace(Error))
+        // Only a result counts as success, since a failure whose error body has no message comes
+        // with a null error too; only then is the configuration applied and written to the cache
+        // file.
+        if(result != null)
         {
             DrillDownModel.WPFilterFamilies = result.FilterFamilies;
             DefaultSearchDistanceMiles = result.DefaultSearchDistanceMiles;

@@ -234,13 +234,12 @@ public class ProductDrillDownModel : MonoBehaviour
     }
 
     /// <summary>
-    /// Clones the family so the overrides below do not change the shared cached configuration. The
-    /// tag must exist in the cached families; FirstOrDefault gives null otherwise and Clone is then
-    /// called on null.
+    /// Clones the family so the overrides below do not change the shared cached configuration. A tag
+    /// missing from the cached families, or no families at all, gives the tag with no filter groups.
     /// </summary>
     protected WPFilterFamily CreateFilterSet(string tag, bool hotDealsOnly, WooProductDefinition.ProductTypeEnum productTypeEnum, WooProduct.OfferCategoryEnum offerCategoryEnum, WooProductDefinition.MaterialTypeEnum materialType)
     {
-        var filters =  this.WPFilterFamilies.FirstOrDefault(X => X.Tag == tag).Clone();
+        var filters =  (this.WPFilterFamilies?.FirstOrDefault(X => X.Tag == tag) ?? new WPFilterFamily { Tag = tag, FilterGroups = new List<WPFilterGroup>() }).Clone();
         filters.HotDealsOnly = hotDealsOnly;
         filters.ProductType = productTypeEnum;
         filters.OfferType = offerCategoryEnum;

@@ -33,10 +33,10 @@ public class ProductSearchCriteria {
             form.AddField("distance", this.DistanceLimit);
         }
 
-        // Zero or below means no price limit; the value is written with the current culture's
-        // float format.
+        // Zero or below means no price limit; the value is written with a decimal point, whatever
+        // the device's culture.
         if (this.PriceLimit > 0f)
-            form.AddField("max_price", this.PriceLimit.ToString());
+            form.AddField("max_price", this.PriceLimit.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
         if (!string.IsNullOrEmpty(this.SortingKey)) {
             form.AddField("order_by", this.SortingKey);

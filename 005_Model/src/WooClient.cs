@@ -97,8 +97,8 @@ public class WooClient : Singleton<WooClient>
     string PasswordAttempt = null;
     /// <summary>
     /// Starts a login, cancelling any login already in flight. Its callback receives an empty
-    /// string on success or the server message on failure; the message may be null if the server
-    /// sent no error body.
+    /// string on success or the server message on failure; the message may be null if the server's
+    /// error body carries none.
     /// </summary>
     public void Login(string userNameOrEmail, string password, Action<string> loginCallback)
     {
@@ -887,7 +887,9 @@ public class WooClient : Singleton<WooClient>
         Done = false;
         GetPriceTiers((string Error, PriceTiersAPIResult Result) =>
         {
-            if (string.IsNullOrWhiteSpace(Error))
+            // A failure whose error body has no message comes with a null error too, so only a
+            // result means success.
+            if (Result != null)
             {
                 // Tiers are kept sorted by MaximumDistance ascending, for example 10, 50, 200. If
                 // the load fails, PriceTiers keeps its previous value, which is null at startup.

@@ -1,8 +1,10 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
 using IO.Swagger.Model;
+using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
 using static App.Tests.Run;
@@ -55,6 +57,51 @@ namespace App.Tests
         }
 
         [Fact]
+        public void ImageItem_LoadedTwiceAtOnce_GivesBothCallersOneLiveTexture()
+        {
+            var Item = new ImageItem { Image = new FileItem { Id = "overlapping", Type = "image/png", Url = Fixture.Url + "/images/102-1.png" } };
+            var Loaded = new List<Texture2D>();
+            Item.LoadImage(Loaded.Add);
+            Item.LoadImage(Loaded.Add);
+            Until(() => Loaded.Count == 2);
+            EngineLoop.Frame();
+
+            Assert.True(Loaded[0] && Loaded[1]);
+            Assert.Same(Loaded[0], Loaded[1]);
+            Assert.Same(Loaded[0], Item.ImageTexture);
+        }
+
+        [Fact]
+        public void FileAndUrlItems_TakeTheExtensionFromTheUrlPath()
+        {
+            string[] Urls = { "http://127.0.0.1:8316/images/102-1.png?v=2", "https://cdn.example.com/files/clip", "https://cdn.example.com/files/clip.mp4#start" };
+            Assert.Equal(new[] { ".png", "", ".mp4" }, Urls.Select(Url => new UrlItem { Url = Url }.GetExtension()));
+            Assert.Equal(new[] { ".png", "", ".mp4" }, Urls.Select(Url => new FileItem { Type = "video", Url = Url }.GetExtension()));
+            Assert.True(new UrlItem { Url = Urls[0] }.IsImage);
+        }
+
+        [Fact]
+        public void UrlItem_OfAFileThatIsNeitherTextNorImage_CompletesItsCaching()
+        {
+            bool Cached = false;
+            new UrlItem { Url = Fixture.Url + "/files/clip.mp4" }.Cache(ServerObject.CacheLevel.Full, () => Cached = true);
+            Assert.True(Cached);
+        }
+
+        [Fact]
+        public void Results_WithoutTheirLists_PrintAsText()
+        {
+            Assert.Contains("Orders: \n", JsonConvert.DeserializeObject<OrderHistoryAPIResult>("{}").ToString());
+            Assert.Contains("Page: 2\n", JsonConvert.DeserializeObject<ProductListResult>("{\"page\":2}").ToString());
+        }
+
+        [Fact]
+        public void Visualization_WithoutAFinish_HasTheDefaultGloss()
+        {
+            Assert.Equal(0.5f, JsonConvert.DeserializeObject<VisualizationModel>("{\"productId\":\"101\"}").Glossiness);
+        }
+
+        [Fact]
         public void SimulatedProvider_HandsOutItsPagesInTurn()
         {
             var Provider = new SimulatedPagedDataProvider<int>(Enumerable.Range(1, 7).ToList(), 3);
@@ -96,6 +143,25 @@ namespace App.Tests
             Assert.Equal("max_price=99.5", Fields(new ProductSearchCriteria { DistanceLimit = 25, PriceLimit = 99.5f }));
         }
 
+        [Fact]
+        public void SearchCriteria_SendThePriceWithAPoint_WhateverTheCulture()
+        {
+            var Culture = CultureInfo.CurrentCulture;
+            var Comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            Comma.NumberFormat.NumberDecimalSeparator = ",";
+            CultureInfo.CurrentCulture = Comma;
+            try
+            {
+                var Form = new WWWForm();
+                new ProductSearchCriteria { PriceLimit = 99.5f }.AddFormFields(Form);
+                Assert.Equal("max_price=99.5", Encoding.UTF8.GetString(Form.data));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = Culture;
+            }
+        }
+
         [Theory]
         [InlineData("Tiles", "Quartz", "tiles", false, PT.TILE, OC.ALL, MT.ALL)]
         [InlineData("Liquidation", "Natural Stone", "natural_slabs", false, PT.SLAB, OC.LIQUIDATION, MT.NATURAL)]
@@ -129,6 +195,20 @@ namespace App.Tests
         }
 
         [Fact]
+        public void DrillDown_WhoseFamilyIsNotInTheConfiguration_GivesItsTagWithNoFilters()
+        {
+            var Model = new GameObject("DrillDown").AddComponent<ProductDrillDownModel>();
+            Model.WPFilterFamilies = new List<WPFilterFamily> { new WPFilterFamily { Tag = "tiles", FilterGroups = new List<WPFilterGroup>() } };
+            Model.SetSelectedCat("Slabs");
+            Model.SetSelectedSubCat("Quartz");
+            var Set = Model.GetFilterSet();
+
+            Assert.Equal(("engineered_slabs", PT.SLAB, OC.NEW, MT.ENGINEERED), (Set.Tag, Set.ProductType, Set.OfferType, Set.MaterialType));
+            Assert.Empty(Set.FilterGroups);
+            Object.DestroyImmediate(Model.gameObject);
+        }
+
+        [Fact]
         public void CartAndFavourites_AreKeptInTheirFiles()
         {
             WooProduct Offer(string Id, float Price) => new WooProduct { Id = Id, PriceInfo = new PriceInfo { PricePerUnit = Price } };
@@ -145,6 +225,12 @@ namespace App.Tests
             Cart = new FakeShoppingCart();
             Cart.LoadFromCache();
             Assert.Empty(Cart.Entries);
+            Cart.AddOrUpdateEntry(Tile, 2);
+            var Shown = new FakeShoppingCart();
+            var Entries = Shown.Entries;
+            Shown.LoadFromCache();
+            Assert.Equal(new[] { ("b", 2) }, Entries.Select(Entry => (Entry.Product.Id, Entry.Amount.Value)));
+            Shown.EmptyCart();
 
             var Favorites = new FakeFavorites();
             Favorites.AddFavorite(Slab);

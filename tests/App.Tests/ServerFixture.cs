@@ -2,7 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.Hosting;
+using Microsoft.Extensions.Logging;
 using UnityEngine;
 using Xunit;
 
@@ -60,6 +65,28 @@ namespace App.Tests
             Start((Error, Result) => { Answer = (Error, Result); Done = true; });
             Until(() => Done);
             return Answer;
+        }
+
+        /// <summary>Runs the test with the app pointed at a server that answers every request with the status and body given.</summary>
+        internal static void OnServerAnswering(int Status, string Body, Action Test)
+        {
+            var Builder = WebApplication.CreateBuilder(new WebApplicationOptions { Args = Array.Empty<string>() });
+            Builder.Logging.ClearProviders();
+            Builder.WebHost.ConfigureKestrel(K => K.Listen(IPAddress.Loopback, 0));
+            var Server = Builder.Build();
+            Server.Run(Context => { Context.Response.StatusCode = Status; return Context.Response.WriteAsync(Body); });
+            Server.Start();
+            string Before = AppConfig.ServiceUrl;
+            AppConfig.ServiceUrl = Server.Urls.First() + "/wp-json";
+            try
+            {
+                Test();
+            }
+            finally
+            {
+                AppConfig.ServiceUrl = Before;
+                Server.StopAsync().Wait();
+            }
         }
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -56,6 +57,22 @@ namespace App.Tests
             Assert.Equal("Dana", WooClient.Instance.Authenticator.UserProfile.FirstName);
             Run.Until(() => System.IO.File.Exists(IO.Swagger.Model.ConfigurationAPIResult.CachedConfigurationFilPath));
             Assert.Equal(50, DataLayer.DefaultSearchDistanceMiles);
+        }
+
+        [Fact]
+        public void StartWhoseConfigurationAndTiersAreRefusedWithoutAMessageKeepsTheDefaults()
+        {
+            Run.OnServerAnswering(403, "{\"code\":\"rest_forbidden\",\"data\":{\"status\":403}}", () =>
+            {
+                WooClient.PriceTiers = null;
+                ServerFixture.Log.Clear();
+                Start();
+                Run.Until(() => ServerFixture.Log.Any(L => L.StartsWith("Got an error result for price tiers")) && ServerFixture.Log.Any(L => L.StartsWith("Got an error result for filters")));
+                Settle();
+                Assert.DoesNotContain(ServerFixture.Log, L => L.StartsWith("NullReferenceException"));
+                Assert.Null(WooClient.PriceTiers);
+                Assert.True(Shown("HomeView(Clone)"));
+            });
         }
 
         [Fact]

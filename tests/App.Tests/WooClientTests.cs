@@ -77,6 +77,18 @@ namespace App.Tests
             Assert.True(Client.Authenticator.IsAuthenticated);
         }
 
+        [Theory]
+        [InlineData("")]
+        [InlineData("null")]
+        public void Requests_AnsweredWithAnEmptyBody_Fail(string Body)
+        {
+            OnServerAnswering(200, Body, () =>
+            {
+                Assert.Equal(("Network error", null), Call<UserProfileAPIResult>(Client.FetchUserProfile));
+                Assert.Equal("Network error", Login("demo", "demo1234"));
+            });
+        }
+
         [Fact]
         public void Register_LogsInAndLogoutForgetsTheLogin()
         {

@@ -102,9 +102,11 @@ namespace IO.Swagger.Model {
 
                 if (savedCart != null)
                 {
-                    // Replacing the backing collection leaves a previously created Entries wrapper
-                    // pointing at the old collection.
-                    this.cartItems = new ObservableCollection<FakeShoppingCartEntry>(savedCart.cartItems);
+                    // Refilled in place, so an Entries wrapper made before the load shows the saved
+                    // entries too.
+                    CartItems.Clear();
+                    foreach (var entry in savedCart.CartItems)
+                        CartItems.Add(entry);
                 }
             }
         }

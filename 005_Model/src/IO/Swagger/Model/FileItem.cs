@@ -184,22 +184,14 @@ namespace IO.Swagger.Model
 
                 if (Url != null)
                 {
-                    var urlExtensionIndex = Url.LastIndexOf(".");
-                    // The extension is everything from the last dot, e.g. ".../a.mp4" gives
-                    // ".mp4"; a URL with no dot after its first character gives an empty string.
-                    if (urlExtensionIndex > 0)
-                    {
-                        return Url.Substring(urlExtensionIndex);
-                    }
+                    // The extension is taken from the URL's path alone, e.g. ".../a.mp4?v=2" gives
+                    // ".mp4"; a path whose last part has no dot gives an empty string.
+                    return Path.GetExtension(Url.Split('?', '#')[0]);
                 }
             }
             else if (Url != null)
             {
-                var urlExtensionIndex = Url.LastIndexOf(".");
-                if (urlExtensionIndex > 0)
-                {
-                    return Url.Substring(urlExtensionIndex);
-                }
+                return Path.GetExtension(Url.Split('?', '#')[0]);
             }
 
             return String.Empty;

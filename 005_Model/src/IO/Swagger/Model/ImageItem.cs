@@ -262,22 +262,27 @@ namespace IO.Swagger.Model {
 
       this.Image.GetFilename().LoadTexture(loadedTexture => {
         if(loadedTexture != null) {
-          // Guards against a texture that already exists being swapped for a second copy.
-          if(ImageTexture == loadedTexture){
+          // Guards against a texture that already exists being swapped for a second copy: the copy
+          // is destroyed and the existing texture kept.
+          if(ImageTexture != null && ImageTexture != loadedTexture){
             GameObject.Destroy(loadedTexture);
           }
-
-          ImageTexture = loadedTexture;
+          else {
+            ImageTexture = loadedTexture;
+          }
           onLoad.Invoke(ImageTexture);
         }
         else {
           this.Image.Url.LoadTextureFromUrl(textureFromNetwork => {
             if(textureFromNetwork != null) {
-              // A second load may finish after the first has already set ImageTexture.
+              // A second load may finish after the first has already set ImageTexture; the first
+              // is kept and the second copy destroyed.
               if(ImageTexture != null){
                 GameObject.Destroy(textureFromNetwork);
               }
-              ImageTexture = textureFromNetwork;
+              else {
+                ImageTexture = textureFromNetwork;
+              }
 
                 if(cacheByIdNotUrl) {
                   string escapedUrl = LeanLoader.escapedName(this.Image.Url);

@@ -29,8 +29,8 @@ namespace IO.Swagger.Model
             var sb = new StringBuilder();
             sb.Append("class OrderHistoryAPIResult {\n");
             var strOrders = string.Empty;
-            // Orders must be non-null here; an omitted orders field makes this loop throw.
-            foreach(var order in Orders)
+            // An omitted orders field prints as no orders.
+            foreach(var order in Orders ?? new List<WooOrder>())
             {
                 strOrders += order.ToString();
             }

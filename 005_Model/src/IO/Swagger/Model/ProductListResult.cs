@@ -47,9 +47,9 @@ namespace IO.Swagger.Model
             sb.Append("class ProductListResult {\n");
             sb.Append("  Page: ").Append(Page).Append("\n");
             sb.Append("  TotalPages: ").Append(TotalPages).Append("\n");
-            // Products must be non-null; if the server omits products this loop throws. Each entry
-            // is formatted with its own ToString.
-            foreach(var product in Products)
+            // An omitted products field prints as no products. Each entry is formatted with its own
+            // ToString.
+            foreach(var product in Products ?? new List<WooProduct>())
             {
                 sb.Append("  Product: ").Append( product).Append("\n");
             }

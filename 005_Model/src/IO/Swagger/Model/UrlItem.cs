@@ -46,13 +46,9 @@ namespace IO.Swagger.Model
             // Find the marker for the extension.
             if (Url != null)
             {
-                // Takes everything from the last dot, so query strings or a dot in the host can
-                // end up in the extension; index 0 is treated as no extension.
-                var index = Url.LastIndexOf(".");
-                if (index > 0)
-                {
-                    return Url.Substring(index);
-                }
+                // Taken from the URL's path alone, so neither a query string nor a dot in the host
+                // ends up in the extension.
+                return Path.GetExtension(Url.Split('?', '#')[0]);
             }
 
             return string.Empty;
@@ -199,8 +195,8 @@ namespace IO.Swagger.Model
         /// <param name="cachingComplete"></param>
         public void Cache(ServerObject.CacheLevel level, Action cachingComplete)
         {
-            // Items that are neither text nor image never invoke cachingComplete, so callers
-            // waiting on it will not continue.
+            // Items that are neither text nor image have nothing to cache here, and complete at
+            // once.
             if (this.IsText)
             {
                 LoadAsTextFromUrl((text) =>
@@ -214,6 +210,10 @@ namespace IO.Swagger.Model
                 {
                     cachingComplete?.Invoke();
                 });
+            }
+            else
+            {
+                cachingComplete?.Invoke();
             }
         }
 

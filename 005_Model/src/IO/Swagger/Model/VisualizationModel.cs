@@ -31,7 +31,7 @@ namespace IO.Swagger.Model
         public UrlItem TextureImage;
 
         /// <summary>
-        /// Compared with "polished" in Glossiness, so it must be set before that property is read.
+        /// Compared with "polished" in Glossiness; left unset, it gives the default smoothness.
         /// </summary>
         public string Finish;
 
@@ -76,7 +76,7 @@ namespace IO.Swagger.Model
         {
             get
             {
-                if (Finish.Equals("polished"))
+                if ("polished".Equals(Finish))
                 {
                     return 0.9f;
                 }
