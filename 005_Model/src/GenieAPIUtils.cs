@@ -36,7 +36,7 @@ public class GenieAPIUtils
         string parms = "?";
         foreach (var kvp in parameters)
         {
-            parms += "&" + kvp.Key + "=" + kvp.Value;
+            parms += "&" + System.Uri.EscapeDataString(kvp.Key) + "=" + System.Uri.EscapeDataString(kvp.Value);
         }
         UnityWebRequest result = UnityWebRequest.Get(BaseUrl + path+parms);
         return result;

@@ -24,6 +24,11 @@ public class WooClientTestUI : MonoBehaviour
         OnAuthStatusChanged(Singleton<WooClient>.Instance.Authenticator.IsAuthenticated ? Authentication.StatusChange.AuthSuccess : Authentication.StatusChange.AuthMissing);
     }
 
+    void OnDestroy()
+    {
+        WooClient.AuthStatusEvent.RemoveListener(OnAuthStatusChanged);
+    }
+
 
     public void AttemptRegister()
     {
@@ -162,7 +167,8 @@ public class Authentication
         string savedInfo = Singleton<LocalData>.Instance.GetString(SavedLoginInfoKey, string.Empty);
         if (!string.IsNullOrEmpty(savedInfo))
         {
-            string[] nameInfo = savedInfo.Split(new char[] { '|' });
+            // Split at the first separator only, so a password holding one is kept whole.
+            string[] nameInfo = savedInfo.Split(new char[] { '|' }, 2);
             if (nameInfo.Length == 2)
             {
                 UserName = nameInfo[0];

@@ -99,7 +99,7 @@ namespace IO.Swagger.Model
 			sb.Append("  LastName: ").Append(LastName).Append("\n");
 			sb.Append("  BusinessType: ").Append(BusinessType).Append("\n");
 			sb.Append("  Role: ").Append(Role).Append("\n");
-			sb.Append("  BillingAddress: ").Append(BillingAddress.ToString()).Append("\n");
+			sb.Append("  BillingAddress: ").Append(BillingAddress).Append("\n");
 			sb.Append("}\n");
 			return sb.ToString();
 		}
@@ -211,7 +211,7 @@ namespace IO.Swagger.Model
             WPFilterChoice clone = new WPFilterChoice();
             clone.Label = this.Label;
             clone.Filters = new List<WPFilterTerm>();
-            foreach (var f in this.Filters)
+            foreach (var f in this.Filters ?? new List<WPFilterTerm>())
                 clone.Filters.Add(f.Clone());
             return clone;
         }
@@ -235,7 +235,7 @@ namespace IO.Swagger.Model
             var sb = new StringBuilder();
             sb.Append("class WPFilterTerm {\n");
             sb.Append("  Key: ").Append(Key).Append("\n");
-            string valsTxt = string.Join(",", Values.ToArray());
+            string valsTxt = string.Join(",", Values ?? new List<string>());
             sb.Append("  Values: ").Append(valsTxt).Append("\n");
             sb.Append("}\n");
             return sb.ToString();
@@ -243,7 +243,7 @@ namespace IO.Swagger.Model
 
         public WPFilterTerm Clone()
         {
-            return new WPFilterTerm { Key = this.Key, Values = this.Values.ToList() };
+            return new WPFilterTerm { Key = this.Key, Values = this.Values?.ToList() };
         }
     }
 

@@ -41,9 +41,8 @@ namespace IO.Swagger.Model
             var sb = new StringBuilder();
             sb.Append("class ConfigurationAPIResult {\n");
             var filterFamiliesString = string.Empty;
-            // Throws when FilterFamilies is null, which happens if the server omits
-            // filterFamilies.
-            foreach (var family in FilterFamilies)
+            // An omitted filterFamilies prints as no families.
+            foreach (var family in FilterFamilies ?? new List<WPFilterFamily>())
             {
                 filterFamiliesString += family.ToString();
             }

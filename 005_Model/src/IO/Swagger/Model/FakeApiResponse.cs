@@ -37,8 +37,8 @@ namespace IO.Swagger.Model
             var sb = new StringBuilder();
             sb.Append("class FakeApiResponse {\n");
             sb.Append("  Offers: \n");
-            // Offers must be set before calling this; a null list throws here.
-            foreach (var offer in Offers)
+            // A null list prints as no offers.
+            foreach (var offer in Offers ?? new List<WooProduct>())
             {
                 // Each offer is appended through its own ToString.
                 sb.Append(offer).Append("\n");
