@@ -185,7 +185,9 @@ public class Authentication
     {
         this.UserName = UserName;
         this.Password = Password;
-        string data = UserName + "|" + Password;
+        // The password is kept in memory only, for renewing the token in this run; the saved info
+        // leaves it empty, so after a restart an expired token asks the user to log in again.
+        string data = UserName + "|";
         Singleton<LocalData>.Instance.SetString(SavedLoginInfoKey, data);
     }
 

@@ -540,8 +540,8 @@ public class WooClient : Singleton<WooClient>
         if (result) //we got a whole token, do what we need to
         {
             Debug.Log("Got a success result " + handler.Result.UserName);
-            // PasswordAttempt is stored along with the token so that token renewal can log in
-            // again without asking the user.
+            // PasswordAttempt is kept along with the token so that token renewal in this run can
+            // log in again without asking the user.
             Authenticator.OnLoginTokenSuccess(handler.Result.Token, handler.Result.UserName, PasswordAttempt);
             handler.DiscardResult();
             AuthStatusEvent.Invoke(Authentication.StatusChange.AuthSuccess);
@@ -907,8 +907,8 @@ public class WooClient : Singleton<WooClient>
     /// </summary>
     private void BaseAPIRequestHandler_NewTokenRequired(Action<string> Done)
     {
-        // Renewal logs in again with the username and password stored at the last successful
-        // login. Login first logs the Authenticator out and cancels any login already in flight,
+        // Renewal logs in again with the username and password kept from the last successful
+        // login in this run. Login first logs the Authenticator out and cancels any login already in flight,
         // whose caller then receives "User Cancelled".
         Login(authenticator.UserName, authenticator.Password, (string Error) => {
             if (string.IsNullOrWhiteSpace(Error))

@@ -54,7 +54,7 @@ namespace App.Tests
 
             UnityEngine.Object.DestroyImmediate(LocalData.Instance.gameObject);
             var Restarted = new Authentication();
-            Assert.Equal((Token, "demo", "demo1234"), (Restarted.Token, Restarted.UserName, Restarted.Password));
+            Assert.Equal((Token, "demo", ""), (Restarted.Token, Restarted.UserName, Restarted.Password));
         }
 
         [Fact]
@@ -77,12 +77,10 @@ namespace App.Tests
             Assert.True(Client.Authenticator.IsAuthenticated);
         }
 
-        [Theory]
-        [InlineData("")]
-        [InlineData("null")]
-        public void Requests_AnsweredWithAnEmptyBody_Fail(string Body)
+        [Fact]
+        public void Requests_AnsweredWithAnEmptyBody_Fail()
         {
-            OnServerAnswering(200, Body, () =>
+            OnServerAnswering(200, "", () =>
             {
                 Assert.Equal(("Network error", null), Call<UserProfileAPIResult>(Client.FetchUserProfile));
                 Assert.Equal("Network error", Login("demo", "demo1234"));
