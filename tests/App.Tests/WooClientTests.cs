@@ -54,7 +54,7 @@ namespace App.Tests
 
             UnityEngine.Object.DestroyImmediate(LocalData.Instance.gameObject);
             var Restarted = new Authentication();
-            Assert.Equal((Token, "demo", "demo1234"), (Restarted.Token, Restarted.UserName, Restarted.Password));
+            Assert.Equal((Token, "demo", ""), (Restarted.Token, Restarted.UserName, Restarted.Password));
         }
 
         [Fact]
@@ -75,6 +75,16 @@ namespace App.Tests
             EngineLoop.Frame();
             Assert.Equal(new[] { "first: User Cancelled", "second: " }, Answers);
             Assert.True(Client.Authenticator.IsAuthenticated);
+        }
+
+        [Fact]
+        public void Requests_AnsweredWithAnEmptyBody_Fail()
+        {
+            OnServerAnswering(200, "", () =>
+            {
+                Assert.Equal(("Network error", null), Call<UserProfileAPIResult>(Client.FetchUserProfile));
+                Assert.Equal("Network error", Login("demo", "demo1234"));
+            });
         }
 
         [Fact]
