@@ -102,17 +102,13 @@ internal class BidMyProjectView : ViewWithHeader
 
 
 	/// <summary>
-	/// The confirmation is shown and this form closed at once, without waiting for the submit
-	/// result.
+	/// The confirmation is shown and this form closed once the shop has received the bid.
 	/// </summary>
 	private void SubmitButton_Click()
 	{
 		string contentToSend = CompileContent();
 		Debug.Log("Will submit: \n" + contentToSend);
 		Singleton<WooClient>.Instance.SubmitBidMyProject(contentToSend, OnSubmitComplete);
-		BidMyProjectConfirmationTemplate.Widget.Spawn(AppMaster.UIRoot);
-		Close();
-
 	}
 
 	/// <summary>
@@ -142,10 +138,14 @@ internal class BidMyProjectView : ViewWithHeader
 	}
 
 	/// <summary>
-	/// The submit result and error are not acted on.
+	/// A failed submission keeps the form open with what the user entered, so it can be sent again.
 	/// </summary>
-	private static void OnSubmitComplete(string ErrString, BidMyProjectAPIResult Result)
+	private void OnSubmitComplete(string ErrString, BidMyProjectAPIResult Result)
 	{
+		if (Result == null || ClosingDelayedForSlide)
+			return;
+		BidMyProjectConfirmationTemplate.Widget.Spawn(AppMaster.UIRoot);
+		Close();
 	}
 
 }

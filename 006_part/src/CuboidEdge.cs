@@ -44,13 +44,13 @@ public class CuboidEdge : MonoBehaviour
 				posX = -0.5f;
 				break;
 			case EdgeLocation.PlusZ:
-				newScale = new Vector3(oldScale.x, oldScale.y, newScaleParent.y / newScaleParent.x);
+				newScale = new Vector3(oldScale.x, oldScale.y, newScaleParent.y / newScaleParent.z);
 				// PlusZ sits on the negative Z side and MinusZ on the positive, the reverse of the
 				// names.
 				posZ = -0.5f;
 				break;
 			case EdgeLocation.MinusZ:
-				newScale = new Vector3(oldScale.x, oldScale.y, newScaleParent.y / newScaleParent.x);
+				newScale = new Vector3(oldScale.x, oldScale.y, newScaleParent.y / newScaleParent.z);
 				posZ = 0.5f;
 				break;
 		}

@@ -49,7 +49,7 @@ public class ProductsScrollRectAdapter : GridAdapter<GridParams, ProductViewsHol
 
 	protected override void UpdateCellViewsHolder (ProductViewsHolder ViewsHolder) {
 		var ItemIndex = ViewsHolder.ItemIndex;
-		if (ItemIndex != ViewsHolder.ItemIndex)
+		if (ViewsHolder.Model != Data.LazyListLoader[ItemIndex])
 			ViewsHolder.Model?.Product.Unload();
 		var Model = Data.LazyListLoader[ItemIndex];
 		ViewsHolder.Model = Model;

@@ -34,7 +34,7 @@ class ShoppingCart : ViewWithHeader
 	private TextMeshProUGUI SupportEmailButtonText;
 	public ShoppingCartItem ShoppingCartItemTemplate { get; set; }
 	private bool ClosingDelayedForSlide;
-	private int OrderCount;
+	private int? OrderCount;
 
 	protected ShoppingCart(WidgetDriver Driver) : base(Driver)
 	{
@@ -64,8 +64,9 @@ class ShoppingCart : ViewWithHeader
 		if(Singleton<WooClient>.Instance.Authenticator.IsAuthenticated) {
 			Singleton<WooClient>.Instance.FetchOrderHistory((Error, Result) => {
 				// Stores the order count when the cart is shown, so a later change in the count
-				// can be noticed after the user returns from the web shop.
-				OrderCount = Result?.Orders?.Count ?? 0;
+				// can be noticed after the user returns from the web shop; a failed fetch leaves
+				// the count unknown.
+				OrderCount = string.IsNullOrWhiteSpace(Error) ? Result?.Orders?.Count ?? 0 : (int?)null;
 			});
 		}
 	}
@@ -138,8 +139,8 @@ class ShoppingCart : ViewWithHeader
 	
 	/// <summary>
 	/// When the app resumes, for example after checking out in the browser, the order history is
-	/// fetched again after 0.3 s. If the order count has changed, the order is taken as placed: the
-	/// cart is emptied and the order history tab is shown.
+	/// fetched again after 0.3 s. If both fetches succeeded and the order count has changed, the
+	/// order is taken as placed: the cart is emptied and the order history tab is shown.
 	/// </summary>
 	private void AppMaster_ApplicationUnpaused()
 	{
@@ -153,7 +154,7 @@ class ShoppingCart : ViewWithHeader
 					{
 						Singleton<WooClient>.Instance.FetchOrderHistory((Error, Result) =>
 						{
-							if (OrderCount != (Result?.Orders?.Count ?? 0))
+							if (string.IsNullOrWhiteSpace(Error) && OrderCount.HasValue && OrderCount != (Result?.Orders?.Count ?? 0))
 							{
 								Driver.WaitForNextFrame((Sender2, E2) => AppMaster.EmptyCartAndShowOrderHistoryTab());
 							}

@@ -14,6 +14,7 @@ public class TileGroup : CuboidVirtualObject
     public float TiledAreaLengthInCm;
 
     List<CuboidVirtualObject> tiles;
+    bool rotatedNinetyDegrees;
     private List<CuboidVirtualObject> Tiles
     {
         get
@@ -41,15 +42,16 @@ public class TileGroup : CuboidVirtualObject
         TextureWidthInCm = WidthInCm;
         TextureHeightInCm = LengthInCm;
 
-       // The grid is rebuilt from the stored area, because every tile copies the new size when it
-       // is created.
-       SetTiledArea(TiledAreaWidthInCm, TiledAreaLengthInCm);
+       // The grid is rebuilt from the stored area and turn, because every tile copies the new size
+       // when it is created.
+       SetTiledArea(TiledAreaWidthInCm, TiledAreaLengthInCm, rotatedNinetyDegrees);
     }
 
     public void SetTiledArea(float widthInCm, float lengthInCm, bool rotateNinetyDegrees = false)
     {
         TiledAreaWidthInCm = widthInCm;
         TiledAreaLengthInCm = lengthInCm;
+        rotatedNinetyDegrees = rotateNinetyDegrees;
 
         // When rotated, each tile's length runs along the area's width. Counts round down, so a
         // partial tile is never placed: a 300 cm width with 95.5 cm tiles gives 3.
@@ -60,10 +62,10 @@ public class TileGroup : CuboidVirtualObject
         numTilesZ = numTilesZ > 0 ? numTilesZ : 1;
 
         ColliderContainer.transform.localScale = rotateNinetyDegrees ? new Vector3(WidthInCm * numTilesZ / 100, ThicknessInCm / 100, LengthInCm * numTilesX / 100) : new Vector3(LengthInCm * numTilesZ / 100, ThicknessInCm / 100, WidthInCm * numTilesX / 100);
-        // Placement starts half a tile in from the grid's edge, so the tiles are centred on this
-        // object's local position.
-        float startX = rotateNinetyDegrees ? (transform.localPosition.x - WidthInCm * numTilesZ / 200) + WidthInCm / 200 : (transform.localPosition.x - LengthInCm * numTilesZ / 200) + LengthInCm / 200;
-        float startZ = rotateNinetyDegrees ? (transform.localPosition.z - LengthInCm * numTilesX / 200) + LengthInCm / 200 : (transform.localPosition.z - WidthInCm * numTilesX / 200) + WidthInCm / 200;
+        // Placement starts half a tile in from the grid's edge, so the tiles, which are children of
+        // this object, are centred on it.
+        float startX = rotateNinetyDegrees ? (-WidthInCm * numTilesZ / 200) + WidthInCm / 200 : (-LengthInCm * numTilesZ / 200) + LengthInCm / 200;
+        float startZ = rotateNinetyDegrees ? (-LengthInCm * numTilesX / 200) + LengthInCm / 200 : (-WidthInCm * numTilesX / 200) + WidthInCm / 200;
 
         foreach (var tile in Tiles)
         {
@@ -77,12 +79,12 @@ public class TileGroup : CuboidVirtualObject
         {
             for (int j = 0; j < numTilesX; j++)
             {
-                var newTile1 = CreateTile(new Vector3(startX, transform.localPosition.y, startZ));
+                var newTile1 = CreateTile(new Vector3(startX, 0, startZ));
                 startZ += rotateNinetyDegrees ? LengthInCm / 100 : WidthInCm / 100;
                 newTile1.transform.localRotation = rotateNinetyDegrees ? Quaternion.Euler(0, 90, 0) : Quaternion.identity;
             }
             // Z is reset to the start of the row before moving on to the next X column.
-            startZ = rotateNinetyDegrees ? (transform.localPosition.z - LengthInCm * numTilesX / 200) + LengthInCm / 200 : (transform.localPosition.z - WidthInCm * numTilesX / 200) + WidthInCm / 200;
+            startZ = rotateNinetyDegrees ? (-LengthInCm * numTilesX / 200) + LengthInCm / 200 : (-WidthInCm * numTilesX / 200) + WidthInCm / 200;
             startX += rotateNinetyDegrees ? WidthInCm / 100 : LengthInCm / 100;
         }
     }

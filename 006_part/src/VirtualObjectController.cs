@@ -409,6 +409,8 @@ public class VirtualObjectController : MonoBehaviour
         {
             if (Input.touchCount == 1)
             {
+                // A lifted second finger ends the turn, so the next two-finger frame starts anew.
+                rotationStartVector = Vector2.zero;
                 Vector3 touchedPoint = Vector3.zero;
                 bool validInput = false;
                 if (Input.touchCount == 1)

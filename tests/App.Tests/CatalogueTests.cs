@@ -151,6 +151,18 @@ namespace App.Tests
         }
 
         [Fact]
+        public void ACellScrolledOntoAnotherProductLetsGoOfTheThumbnailItShowed()
+        {
+            Browse("FullSlabsButton", 1);
+            Run.Until(() => !Shown("LoadingIcon"));
+            var First = Get<ProductsScrollRectAdapter>("ScrollRect").Data.LazyListLoader[0].Product;
+            Assert.NotNull(First.ThumbnailTexture);
+            Host.Set("ScrollRect", 0f, "verticalNormalizedPosition");
+            Settle();
+            Assert.Null(First.ThumbnailTexture);
+        }
+
+        [Fact]
         public void SearchTermPostcodeDistancePriceColoursFiltersAndSortingChangeTheListAndBackCancels()
         {
             Browse("FullSlabsButton", 1);

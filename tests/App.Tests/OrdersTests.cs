@@ -33,6 +33,9 @@ namespace App.Tests
 
         private static FakeShoppingCart Cart => DataLayer.Instance.Cart;
 
+        /// <summary>A service address where nothing answers.</summary>
+        private const string Unreachable = "http://127.0.0.1:1/wp-json";
+
         private static void AddToCart(string Id, int Amount)
         {
             ProductResult Result = null;
@@ -145,13 +148,22 @@ namespace App.Tests
             Assert.Equal("Processing", Host.Text("OrderStatusText"));
         }
 
-        [Fact]
-        public void ResumingWithoutANewOrderKeepsTheCart()
+        /// <summary>
+        /// No new order keeps the cart, and so does an order history that cannot be fetched when the
+        /// cart is shown or when the app resumes, as a new order cannot then be told.
+        /// </summary>
+        [Theory]
+        [InlineData("window-shopper", null)]
+        [InlineData("unfetched-on-show", "shown")]
+        [InlineData("unfetched-on-resume", "resumed")]
+        public void ResumingWithoutANewOrderKeepsTheCart(string User, string Unfetched)
         {
-            LogInAsNew("window-shopper");
-            PlaceOrder("window-shopper", "304");
+            LogInAsNew(User);
+            PlaceOrder(User, "304");
             AddToCart("103", 2);
+            AppConfig.ServiceUrl = Unfetched == "shown" ? Unreachable : Fixture.Url + "/wp-json";
             ShowCartAndItsOrderCount();
+            AppConfig.ServiceUrl = Unfetched == "resumed" ? Unreachable : Fixture.Url + "/wp-json";
             ServerFixture.Log.Clear();
             Host.Pause(true);
             Host.Pause(false);
@@ -242,7 +254,7 @@ namespace App.Tests
         }
 
         [Fact]
-        public void BidMyProjectSendsTheFormConfirmsAndReturnsToShopping()
+        public void BidMyProjectSendsTheFormConfirmsAndReturnsToShoppingAndKeepsItWhenSendingFails()
         {
             Tap("GuestButton");
             Tap("BidMyProjectButton");
@@ -252,9 +264,15 @@ namespace App.Tests
                 Host.Type(Name, Text);
             foreach (var (Name, Option) in new[] { ("IndustryRoleDropdown", 1), ("ApplicationDropdown", 0), ("ProductRequestedDropdown", 1), ("PrefabOrCutToSizeDropdown", 1) })
                 Host.Set(Name, Option, "value");
+            AppConfig.ServiceUrl = Unreachable;
             ServerFixture.Log.Clear();
-            Tap("SubmitButton");
-            Assert.True(Shown("BidMyProjectConfirmationView(Clone)"));
+            Tap("SubmitButton", () => ServerFixture.Log.Any(L => L.Contains("bid-my-project")));
+            Assert.False(Shown("BidMyProjectConfirmationView(Clone)"));
+            Assert.Equal("Lakeside kitchen", Host.Text("ProjectNameInputField"));
+
+            AppConfig.ServiceUrl = Fixture.Url + "/wp-json";
+            ServerFixture.Log.Clear();
+            Tap("SubmitButton", () => Shown("BidMyProjectConfirmationView(Clone)"));
             Assert.False(Shown("BidMyProjectView(Clone)"));
 
             Run.Until(() => ServerFixture.Log.Any(L => L.Contains("bid-my-project") && L.Contains("received")));

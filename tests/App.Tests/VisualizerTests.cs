@@ -71,6 +71,19 @@ namespace App.Tests
         }
 
         [Fact]
+        public void TheSlabsEdgeStripsAreAsThickAsTheSlabOnEverySide()
+        {
+            Open("101");
+            var Slab = Get<Counter>("SlabVisualization(Clone)");
+            foreach (var Edge in Slab.Edges)
+            {
+                var Scale = Edge.transform.lossyScale;
+                bool AlongZ = Edge.Edge == CuboidEdge.EdgeLocation.PlusZ || Edge.Edge == CuboidEdge.EdgeLocation.MinusZ;
+                Assert.Equal(0.03f, AlongZ ? Scale.z : Scale.x, 4);
+            }
+        }
+
+        [Fact]
         public void TilesShowAsAnAreaOfWholeTiles()
         {
             Open("403");
@@ -78,6 +91,21 @@ namespace App.Tests
             Assert.Equal(16, Tiles.GetComponentsInChildren<CuboidVirtualObject>().Count(Tile => Tile != Tiles));
             AssertNear(new Vector3(2.4f, 0.012f, 2.4f), Host.Find("ColliderContainer").transform.localScale);
             Assert.Contains("[16 boxes, texture 16x16, gloss 0.5, alpha 1.00, glow off]", Host.Describe());
+        }
+
+        [Fact]
+        public void TheTilesLieUnderTheirGroupWhereverItIsAndKeepTheirTurnWhenResized()
+        {
+            Open("403");
+            var Tiles = Get<TileGroup>("TileVisualization(Clone)");
+            Tiles.transform.localPosition = new Vector3(0.5f, 0f, -0.3f);
+            Get<VirtualObjectController>("VirtualObject").ToggleTileLayoutRotation();
+            Tiles.SetScale(30f, 60f, 1.2f);
+            Settle();
+            var Laid = Tiles.GetComponentsInChildren<CuboidVirtualObject>().Where(Tile => Tile != Tiles).ToList();
+            Assert.Equal(32, Laid.Count);
+            AssertNear(Host.Find("ColliderContainer").transform.position, Laid.Aggregate(Vector3.zero, (Sum, Tile) => Sum + Tile.transform.position) / Laid.Count);
+            Assert.All(Laid, Tile => Assert.Equal(90f, Tile.transform.localEulerAngles.y, 1));
         }
 
         [Fact]
@@ -117,6 +145,17 @@ namespace App.Tests
             Assert.Equal(327f, VirtualObject.eulerAngles.y, 1);
             Assert.Equal(0f, VirtualObject.eulerAngles.x + VirtualObject.eulerAngles.z, 3);
             AssertNear(new Vector3(0, 0.75f, 1.299f), VirtualObject.position);
+        }
+
+        [Fact]
+        public void LiftingOneOfTwoFingersAndPuttingItBackTurnsOnlyAsTheFingersDo()
+        {
+            Place();
+            Host.Turn(OnTheSlab, 30);
+            Host.Drag(OnTheSlab, Vector2.zero);
+            Host.Turn(OnTheSlab, 30);
+            Settle();
+            Assert.Equal(294f, VirtualObject.eulerAngles.y, 1);
         }
 
         [Fact]
