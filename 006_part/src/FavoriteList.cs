@@ -87,6 +87,7 @@ internal class FavoriteList : ViewWithHeader
             Child.SetParent(null);
             UnityEngine.Object.Destroy(Child.gameObject);
         }
+        NoDataLabel.SetActive(DataLayer.Instance.Favorites.Favorites.Count == 0);
 
         foreach (FavoriteItem Favorite in DataLayer.Instance.Favorites.Favorites)
         {

@@ -113,6 +113,7 @@ internal class OrderDetailsView : ViewWithHeader
         SupportEmailButton.Click += SupportEmailButton_Click;
 
         CancelOrderConfirmationDialog.SetActive(false);
+        CancelOrderButton.Click += CancelOrderButton_Click;
         CancelOrderConfirmationDialogYesButton.Click += CancelOrderConfirmationDialogYesButton_Click;
         CancelOrderConfirmationDialogNoButton.Click += CancelOrderConfirmationDialogNoButton_Click;
     }
@@ -142,8 +143,6 @@ internal class OrderDetailsView : ViewWithHeader
     {
         SupportPhoneButtonText.text = Singleton<DataLayer>.Instance.CustomerSupportContactInfo.Phone;
         SupportEmailButtonText.text = Singleton<DataLayer>.Instance.CustomerSupportContactInfo.Email;
-        // This runs on every Showing, so the handler is added again each time the view is reused.
-        CancelOrderButton.Click += CancelOrderButton_Click;
         // The old rows are detached before Destroy, because Destroy only takes effect at the end
         // of the frame and childCount would otherwise never drop.
         while (OrderItemsContainer.childCount > 0)

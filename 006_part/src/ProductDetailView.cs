@@ -73,8 +73,7 @@ internal class ProductDetailView : HierarchicalNavigationView
 	public GameObject DetailImagePrefab { get; set; }
 
 	/// <summary>
-	/// Syncs the heart with stored favourites. This can raise FavoriteToggleValueChanged once its
-	/// listener is registered.
+	/// Syncs the heart with stored favourites without raising FavoriteToggleValueChanged.
 	/// </summary>
 	internal WooProduct Model
 	{
@@ -85,7 +84,7 @@ internal class ProductDetailView : HierarchicalNavigationView
 		set
 		{
 			_Model = value;
-			FavoriteToggle.isOn = Singleton<DataLayer>.Instance.Favorites.IsFavorited(_Model);
+			FavoriteToggle.SetIsOnWithoutNotify(Singleton<DataLayer>.Instance.Favorites.IsFavorited(_Model));
 		}
 	}
 

@@ -109,7 +109,7 @@ class ShareView : ViewWithHeader
 	private static IEnumerator SaveShareFileOnAndroid(string ShareFileLocation, Action Callback)
 	{
 		string ShareFileUrl = Path.Combine(Application.streamingAssetsPath, "Image_to_share.png");
-		var WWW = new WWW(ShareFileUrl);
+		using var WWW = new WWW(ShareFileUrl);
 		yield return WWW;
 
 		File.WriteAllBytes(ShareFileLocation, WWW.bytes);

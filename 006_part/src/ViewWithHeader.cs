@@ -35,7 +35,8 @@ internal abstract class ViewWithHeader : Window, IInternalsProvider
 		set
 		{
 			_Title = value;
-			// While the driver deserializes, the frame may not exist yet, so the title stays dirty
+			TitleDirty = true;
+			// While the driver deserializes, the frame may not exist yet, so the title is left dirty
 			// and is applied on the next update.
 			if (Driver.SerializationState == SerializationState.None)
 				SetHeaderTitle();

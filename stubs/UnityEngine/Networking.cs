@@ -223,7 +223,7 @@ namespace UnityEngine
     /// The engine's older download object: a local file is read at once, an address is fetched
     /// through UnityWebRequest; a coroutine can wait on it.
     /// </summary>
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         private readonly Networking.UnityWebRequest Request;
         private readonly byte[] FileBytes;
@@ -241,6 +241,8 @@ namespace UnityEngine
         public byte[] bytes => FileBytes ?? Request.downloadHandler.data;
 
         public override bool keepWaiting => !isDone;
+
+        public void Dispose() => Request?.Dispose();
 
         /// <summary>Escapes the text for a URL: spaces become '+', other reserved characters %XX.</summary>
         public static string EscapeURL(string s) => WebUtility.UrlEncode(s);
