@@ -66,7 +66,7 @@ class ShoppingCart : ViewWithHeader
 				// Stores the order count when the cart is shown, so a later change in the count
 				// can be noticed after the user returns from the web shop; a failed fetch leaves
 				// the count unknown.
-				OrderCount = string.IsNullOrWhiteSpace(Error) ? Result?.Orders?.Count ?? 0 : (int?)null;
+				OrderCount = Result == null ? (int?)null : Result.Orders?.Count ?? 0;
 			});
 		}
 	}
@@ -154,7 +154,7 @@ class ShoppingCart : ViewWithHeader
 					{
 						Singleton<WooClient>.Instance.FetchOrderHistory((Error, Result) =>
 						{
-							if (string.IsNullOrWhiteSpace(Error) && OrderCount.HasValue && OrderCount != (Result?.Orders?.Count ?? 0))
+							if (Result != null && OrderCount.HasValue && OrderCount != (Result.Orders?.Count ?? 0))
 							{
 								Driver.WaitForNextFrame((Sender2, E2) => AppMaster.EmptyCartAndShowOrderHistoryTab());
 							}
