@@ -908,8 +908,8 @@ public class WooClient : Singleton<WooClient>
     private void BaseAPIRequestHandler_NewTokenRequired(Action<string> Done)
     {
         // Renewal logs in again with the username and password kept from the last successful
-        // login in this run. Login first logs the Authenticator out and cancels any login already in flight,
-        // whose caller then receives "User Cancelled".
+        // login in this run. Login first logs the Authenticator out and cancels any login already
+        // in flight, whose caller then receives "User Cancelled".
         Login(authenticator.UserName, authenticator.Password, (string Error) => {
             if (string.IsNullOrWhiteSpace(Error))
             {
