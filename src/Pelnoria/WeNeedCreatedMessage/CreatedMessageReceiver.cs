@@ -56,7 +56,7 @@ namespace Pelnoria.WeNeedCreatedMessage
         /// </summary>
         public T InstantiateAsInactive<T>(Transform Parent, bool WorldPositionStays) where T : CreatedMessageReceiver
         {
-            var Copy = (T)Instantiate((CreatedMessageReceiver)this, Parent, WorldPositionStays);
+            var Copy = (T)Instantiate(this, Parent, WorldPositionStays);
             foreach (var Receiver in Copy.GetComponentsInChildren<CreatedMessageReceiver>(true))
                 Receiver.SendCreated();
             return Copy;
