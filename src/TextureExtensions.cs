@@ -28,9 +28,9 @@ public static class TextureExtensions
 			return;
 		}
 		byte[] bytes = texture.EncodeToPNG();
-		string text = Path.Combine(Application.persistentDataPath, filename);
-		File.WriteAllBytes(text, bytes);
-		Uri uri = new Uri(text);
+		string path = Path.Combine(Application.persistentDataPath, filename);
+		File.WriteAllBytes(path, bytes);
+		Uri uri = new Uri(path);
 		// Drops the cached copy for this file's URI so the next load reads the newly written
 		// bytes.
 		LeanLoader.deleteCache(uri.AbsoluteUri);
@@ -48,9 +48,9 @@ public static class TextureExtensions
 			return;
 		}
 		byte[] bytes = texture.EncodeToJPG(quality);
-		string text = Path.Combine(Application.persistentDataPath, filename);
-		File.WriteAllBytes(text, bytes);
-		Uri uri = new Uri(text);
+		string path = Path.Combine(Application.persistentDataPath, filename);
+		File.WriteAllBytes(path, bytes);
+		Uri uri = new Uri(path);
 		LeanLoader.deleteCache(uri.AbsoluteUri);
 	}
 
@@ -62,9 +62,9 @@ public static class TextureExtensions
 			onLoad?.Invoke(null);
 			return;
 		}
-		string text = Path.Combine(Application.persistentDataPath, filename);
-		Uri uri = new Uri(text);
-		if (!File.Exists(text))
+		string path = Path.Combine(Application.persistentDataPath, filename);
+		Uri uri = new Uri(path);
+		if (!File.Exists(path))
 		{
 			onLoad?.Invoke(null);
 			return;
