@@ -30,10 +30,9 @@ public static class TextureExtensions
 		byte[] bytes = texture.EncodeToPNG();
 		string path = Path.Combine(Application.persistentDataPath, filename);
 		File.WriteAllBytes(path, bytes);
-		Uri uri = new Uri(path);
 		// Drops the cached copy for this file's URI so the next load reads the newly written
 		// bytes.
-		LeanLoader.deleteCache(uri.AbsoluteUri);
+		LeanLoader.deleteCache(new Uri(path).AbsoluteUri);
 	}
 	public static void SaveToJPG(this Texture2D texture, string filename, int quality = 100)
 	{
@@ -50,8 +49,7 @@ public static class TextureExtensions
 		byte[] bytes = texture.EncodeToJPG(quality);
 		string path = Path.Combine(Application.persistentDataPath, filename);
 		File.WriteAllBytes(path, bytes);
-		Uri uri = new Uri(path);
-		LeanLoader.deleteCache(uri.AbsoluteUri);
+		LeanLoader.deleteCache(new Uri(path).AbsoluteUri);
 	}
 
 	public static void LoadTexture(this string filename, Action<Texture2D> onLoad = null)
