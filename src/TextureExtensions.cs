@@ -69,7 +69,7 @@ public static class TextureExtensions
 		}
 		// Reads straight from the file with the cache off, so a just-saved image is never served
 		// stale.
-		LeanLoader.load(uri.AbsoluteUri, new LLOptions().setCacheLife(cacheLifeInSeconds).setGenerateMipMaps(t: true).setUseFile(t: true).setUseCache(t: false)
+		LeanLoader.load(uri.AbsoluteUri, new LLOptions().setCacheLife(cacheLifeInSeconds).setGenerateMipMaps(true).setUseFile(true).setUseCache(false)
 			.setOnLoad(delegate(Texture2D texture)
 			{
 				onLoad?.Invoke(texture);
