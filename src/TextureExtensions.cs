@@ -105,7 +105,7 @@ public static class TextureExtensions
 
 	private static Texture2D ConvertToNormalAndDestroy(Texture2D source)
 	{
-		Texture2D texture2D = new Texture2D(source.width, source.height, TextureFormat.ARGB32, mipChain: false);
+		Texture2D converted = new Texture2D(source.width, source.height, TextureFormat.ARGB32, mipChain: false);
 		Color[] pixels = source.GetPixels();
 		for (int i = 0; i < pixels.Length; i++)
 		{
@@ -113,10 +113,10 @@ public static class TextureExtensions
 			color.b = 0f;
 			pixels[i] = color;
 		}
-		texture2D.SetPixels(pixels);
-		texture2D.Apply();
+		converted.SetPixels(pixels);
+		converted.Apply();
 		// The source is destroyed, so callers must not use it after this call.
 		UnityEngine.Object.Destroy(source);
-		return texture2D;
+		return converted;
 	}
 }
