@@ -28,12 +28,11 @@ public static class TextureExtensions
 			return;
 		}
 		byte[] bytes = texture.EncodeToPNG();
-		string text = Path.Combine(Application.persistentDataPath, filename);
-		File.WriteAllBytes(text, bytes);
-		Uri uri = new Uri(text);
+		string path = Path.Combine(Application.persistentDataPath, filename);
+		File.WriteAllBytes(path, bytes);
 		// Drops the cached copy for this file's URI so the next load reads the newly written
 		// bytes.
-		LeanLoader.deleteCache(uri.AbsoluteUri);
+		LeanLoader.deleteCache(new Uri(path).AbsoluteUri);
 	}
 	public static void SaveToJPG(this Texture2D texture, string filename, int quality = 100)
 	{
@@ -48,10 +47,9 @@ public static class TextureExtensions
 			return;
 		}
 		byte[] bytes = texture.EncodeToJPG(quality);
-		string text = Path.Combine(Application.persistentDataPath, filename);
-		File.WriteAllBytes(text, bytes);
-		Uri uri = new Uri(text);
-		LeanLoader.deleteCache(uri.AbsoluteUri);
+		string path = Path.Combine(Application.persistentDataPath, filename);
+		File.WriteAllBytes(path, bytes);
+		LeanLoader.deleteCache(new Uri(path).AbsoluteUri);
 	}
 
 	public static void LoadTexture(this string filename, Action<Texture2D> onLoad = null)
@@ -62,16 +60,16 @@ public static class TextureExtensions
 			onLoad?.Invoke(null);
 			return;
 		}
-		string text = Path.Combine(Application.persistentDataPath, filename);
-		Uri uri = new Uri(text);
-		if (!File.Exists(text))
+		string path = Path.Combine(Application.persistentDataPath, filename);
+		Uri uri = new Uri(path);
+		if (!File.Exists(path))
 		{
 			onLoad?.Invoke(null);
 			return;
 		}
 		// Reads straight from the file with the cache off, so a just-saved image is never served
 		// stale.
-		LeanLoader.load(uri.AbsoluteUri, new LLOptions().setCacheLife(cacheLifeInSeconds).setGenerateMipMaps(t: true).setUseFile(t: true).setUseCache(t: false)
+		LeanLoader.load(uri.AbsoluteUri, new LLOptions().setCacheLife(cacheLifeInSeconds).setGenerateMipMaps(true).setUseFile(true).setUseCache(false)
 			.setOnLoad(delegate(Texture2D texture)
 			{
 				onLoad?.Invoke(texture);
@@ -107,7 +105,7 @@ public static class TextureExtensions
 
 	private static Texture2D ConvertToNormalAndDestroy(Texture2D source)
 	{
-		Texture2D texture2D = new Texture2D(source.width, source.height, TextureFormat.ARGB32, mipChain: false);
+		Texture2D converted = new Texture2D(source.width, source.height, TextureFormat.ARGB32, mipChain: false);
 		Color[] pixels = source.GetPixels();
 		for (int i = 0; i < pixels.Length; i++)
 		{
@@ -115,10 +113,10 @@ public static class TextureExtensions
 			color.b = 0f;
 			pixels[i] = color;
 		}
-		texture2D.SetPixels(pixels);
-		texture2D.Apply();
+		converted.SetPixels(pixels);
+		converted.Apply();
 		// The source is destroyed, so callers must not use it after this call.
 		UnityEngine.Object.Destroy(source);
-		return texture2D;
+		return converted;
 	}
 }
