@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using Deleg=System.Action;
 
 namespace Pelnoria.ExitPlayModeSender
 {
@@ -24,7 +23,7 @@ namespace Pelnoria.ExitPlayModeSender
             remove{ _ExitPlayMode -= value; }
         }
 
-        private static event Deleg _ExitPlayMode;
+        private static event System.Action _ExitPlayMode;
         private static void Send()
         {
             _ExitPlayMode?.Invoke();
