@@ -34,13 +34,13 @@ namespace Pelnoria.ComponentModel
                 throw new ArgumentNullException(nameof(Template));
             }
 
-            var TemplateTypeType = Template.GetType();
+            var TemplateRuntimeType = Template.GetType();
 
             // TemplateType must be the template's runtime type or derive from it. A Button
             // template accepts Button or a subclass of Button, but not Widget.
-            if (!TemplateTypeType.IsAssignableFrom(typeof(TemplateType)))
+            if (!TemplateRuntimeType.IsAssignableFrom(typeof(TemplateType)))
             {
-                throw new InvalidCastException(InvalidTypeConversion(TemplateTypeType.Name, typeof(TemplateType).Name));
+                throw new InvalidCastException(InvalidTypeConversion(TemplateRuntimeType.Name, typeof(TemplateType).Name));
             }
 
             // This is set before Spawn, so it is already in place while the driver is
