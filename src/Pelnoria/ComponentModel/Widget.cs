@@ -47,9 +47,7 @@ namespace Pelnoria.ComponentModel
             // instantiated.
             DeserializationOverridingType = typeof(TemplateType);
 
-            var Result = (TemplateType)Template.Spawn(ParentTransform);
-
-            return Result;
+            return (TemplateType)Template.Spawn(ParentTransform);
         }
 
         /// <summary>
