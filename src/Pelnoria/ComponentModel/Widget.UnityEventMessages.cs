@@ -22,13 +22,13 @@ namespace Pelnoria.ComponentModel
                 // A template nested under another template returns here without initializing, so
                 // Spawn later rejects it.
                 var Parents = DriverTransform.Parents(false);
-                bool IsAny(Transform X)
+                bool IsTemplateParent(Transform X)
                 {
                     // Parents without a driver or widget count as non-templates.
                     return X.GetComponent<WidgetDriver>()?.Widget?._IsTemplate == true;
                 }
 
-                if (Parents.Any(IsAny))
+                if (Parents.Any(IsTemplateParent))
                 {
                     return;
                 }
