@@ -399,7 +399,7 @@ namespace Pelnoria.ComponentModel
                         {
                             if (Type.IsEnum)
                                 Value = string.IsNullOrWhiteSpace(SerializedProperty.Value) ?
-                                    (object)0 :
+                                    0 :
                                     Enum.Parse(Type, SerializedProperty.Value);
                             else
                                 Value = Convert.ChangeType(
