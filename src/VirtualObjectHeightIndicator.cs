@@ -40,13 +40,13 @@ public class VirtualObjectHeightIndicator : MonoBehaviour
             if (detectedPlane.IsValid)
             {
                 // This is the full 3D distance to the plane's centre, not only the vertical gap.
-                var verticalDistance = Vector3.Distance(detectedPlane.Position, VirtualObject.transform.position);
-                if (verticalDistance < closestArCoreDistance)
+                var distance = Vector3.Distance(detectedPlane.Position, VirtualObject.transform.position);
+                if (distance < closestArCoreDistance)
                 {
                     // Only planes at or below the object count, so the column never points upward.
                     if (VirtualObject.transform.position.y >= detectedPlane.Position.y)
                     {
-                        closestArCoreDistance = verticalDistance;
+                        closestArCoreDistance = distance;
                         closestArCorePlane = detectedPlane;
                     }
                 }
