@@ -79,9 +79,9 @@ public class TileGroup : CuboidVirtualObject
         {
             for (int j = 0; j < numTilesX; j++)
             {
-                var newTile1 = CreateTile(new Vector3(startX, 0, startZ));
+                var newTile = CreateTile(new Vector3(startX, 0, startZ));
                 startZ += rotateNinetyDegrees ? LengthInCm / 100 : WidthInCm / 100;
-                newTile1.transform.localRotation = rotateNinetyDegrees ? Quaternion.Euler(0, 90, 0) : Quaternion.identity;
+                newTile.transform.localRotation = rotateNinetyDegrees ? Quaternion.Euler(0, 90, 0) : Quaternion.identity;
             }
             // Z is reset to the start of the row before moving on to the next X column.
             startZ = rotateNinetyDegrees ? (-LengthInCm * numTilesX / 200) + LengthInCm / 200 : (-WidthInCm * numTilesX / 200) + WidthInCm / 200;
