@@ -452,17 +452,17 @@ public class VirtualObjectController : MonoBehaviour
             }
             else if (Input.touchCount == 2)
             {
-                Vector2 touch1 = Input.GetTouch(1).position - Input.GetTouch(0).position;
+                Vector2 rotationVector = Input.GetTouch(1).position - Input.GetTouch(0).position;
                 // The first frame with two fingers only records the starting vector. Each later
                 // frame turns by the change since the previous frame.
                 if (rotationStartVector == Vector2.zero)
                 {
-                    rotationStartVector = touch1;
+                    rotationStartVector = rotationVector;
                     return;
                 }
 
-                var angle = Vector2.Angle(rotationStartVector, touch1);
-                var cross = Vector3.Cross(rotationStartVector, touch1);
+                var angle = Vector2.Angle(rotationStartVector, rotationVector);
+                var cross = Vector3.Cross(rotationStartVector, rotationVector);
 
                 // The sign of the cross product sets the turning direction. The 1.1 factor turns
                 // slightly more than the fingers do.
@@ -475,7 +475,7 @@ public class VirtualObjectController : MonoBehaviour
                     VirtualObject.transform.Rotate(0, angle * 1.1f, 0);
                 }
 
-                rotationStartVector = touch1;
+                rotationStartVector = rotationVector;
 
                 // This flattens any tilt picked up while turning, so the object stays level.
                 VirtualObject.transform.forward = Vector3.ProjectOnPlane(VirtualObject.transform.forward, Vector3.up);
