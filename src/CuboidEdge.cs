@@ -99,19 +99,19 @@ public class CuboidEdge : MonoBehaviour
 		Material material = GetComponent<Renderer>().material;
 		Vector2 newScale = Vector2.one;
 		// Converts metres to centimetres so tiling matches the texture's real-world size.
-		float dpi = 100;
+		float centimetersPerUnit = 100;
 
 		if (Edge == EdgeLocation.PlusX || Edge == EdgeLocation.MinusX)
 		{
 			// Tiles count = strip height in cm over texture length in cm; a missing Length gives 0
 			// and divides by zero, yielding infinity.
-			newScale = new Vector2(parentTextureScale.x, dpi * localParentScale.y * transform.localScale.y / sizeInCm.Length.GetValueOrDefault());
+			newScale = new Vector2(parentTextureScale.x, centimetersPerUnit * localParentScale.y * transform.localScale.y / sizeInCm.Length.GetValueOrDefault());
 			material.mainTextureScale = newScale;
 		}
 		else if (Edge == EdgeLocation.PlusZ || Edge == EdgeLocation.MinusZ)
 		{
 			// Same tiling along U for Z strips, using the texture Width instead of Length.
-			newScale = new Vector2(dpi * localParentScale.y * transform.localScale.y / sizeInCm.Width.GetValueOrDefault(), parentTextureScale.y);
+			newScale = new Vector2(centimetersPerUnit * localParentScale.y * transform.localScale.y / sizeInCm.Width.GetValueOrDefault(), parentTextureScale.y);
 			material.mainTextureScale = newScale;
 		}
 

@@ -121,13 +121,13 @@ public class CuboidVirtualObject : MonoBehaviour
 
     protected void CalculateAndApplyTextureScale()
     {
-        // The name says inches, but the value is centimetres per Unity unit.
-        float inchesToCentimetersRatio = 100f;
+        // One Unity unit is 100 cm.
+        float centimetersPerUnit = 100f;
 
         // Calculate texture scale from object size and texture size
         Vector2 newScale = new Vector2(
-            (inchesToCentimetersRatio * transform.localScale.z) / TextureWidthInCm,
-            (inchesToCentimetersRatio * transform.localScale.x) / TextureHeightInCm);
+            (centimetersPerUnit * transform.localScale.z) / TextureWidthInCm,
+            (centimetersPerUnit * transform.localScale.x) / TextureHeightInCm);
         Vector2 newOffset = Vector2.zero;
         // The offset keeps the texture centred. A scale of 0.8 gives an offset of 0.1, which trims
         // 10% from each side.
@@ -144,12 +144,12 @@ public class CuboidVirtualObject : MonoBehaviour
     }
     protected void ResizeEdgeTextures()
     {
-        float inchesToCentimetersRatio = 100f;
+        float centimetersPerUnit = 100f;
 
         // Calculate texture scale from object size and texture size
         Vector2 newScale = new Vector2(
-            (inchesToCentimetersRatio * transform.localScale.z) / TextureWidthInCm,
-            (inchesToCentimetersRatio * transform.localScale.x) / TextureHeightInCm);
+            (centimetersPerUnit * transform.localScale.z) / TextureWidthInCm,
+            (centimetersPerUnit * transform.localScale.x) / TextureHeightInCm);
 
         foreach (var edge in Edges)
         {

@@ -90,10 +90,10 @@ public class VirtualObjectController : MonoBehaviour
         // A floor at or above the object's origin leaves the indicator unchanged.
         if (transform.position.y > floorPosition.y)
         {
-            float inchesToCentimetersRatio = 100f;
+            float centimetersPerUnit = 100f;
             // The column is narrower than the footprint by the base inset on each axis.
-            float newXScale = Cuboid.UnityScaleExtents.x - (BaseInsetInCm / inchesToCentimetersRatio);
-            float newZScale = Cuboid.UnityScaleExtents.z - (BaseInsetInCm / inchesToCentimetersRatio);
+            float newXScale = Cuboid.UnityScaleExtents.x - (BaseInsetInCm / centimetersPerUnit);
+            float newZScale = Cuboid.UnityScaleExtents.z - (BaseInsetInCm / centimetersPerUnit);
             float heightDifference = transform.position.y - floorPosition.y;
 
             float distanceFromSurface = heightDifference;
