@@ -259,7 +259,7 @@ public class VirtualObjectController : MonoBehaviour
             // instantiate the appropriate object
             if (productPrefab != null)
             {
-                GameObject countertop = Instantiate(productPrefab, Vector3.zero, Quaternion.identity, VirtualObject);
+                Instantiate(productPrefab, Vector3.zero, Quaternion.identity, VirtualObject);
 
                 // Any missing size value becomes 0.
                 Cuboid.SetScale(productModel.Size.Width ?? default(float), productModel.Size.Length ?? default(float), productModel.Size.Thickness ?? default(float));
