@@ -90,10 +90,10 @@ public class VirtualObjectController : MonoBehaviour
         // A floor at or above the object's origin leaves the indicator unchanged.
         if (transform.position.y > floorPosition.y)
         {
-            float inchesToCentimetersRatio = 100f;
+            float centimetersPerUnit = 100f;
             // The column is narrower than the footprint by the base inset on each axis.
-            float newXScale = Cuboid.UnityScaleExtents.x - (BaseInsetInCm / inchesToCentimetersRatio);
-            float newZScale = Cuboid.UnityScaleExtents.z - (BaseInsetInCm / inchesToCentimetersRatio);
+            float newXScale = Cuboid.UnityScaleExtents.x - (BaseInsetInCm / centimetersPerUnit);
+            float newZScale = Cuboid.UnityScaleExtents.z - (BaseInsetInCm / centimetersPerUnit);
             float heightDifference = transform.position.y - floorPosition.y;
 
             float distanceFromSurface = heightDifference;
@@ -259,7 +259,7 @@ public class VirtualObjectController : MonoBehaviour
             // instantiate the appropriate object
             if (productPrefab != null)
             {
-                GameObject countertop = Instantiate(productPrefab, Vector3.zero, Quaternion.identity, VirtualObject);
+                Instantiate(productPrefab, Vector3.zero, Quaternion.identity, VirtualObject);
 
                 // Any missing size value becomes 0.
                 Cuboid.SetScale(productModel.Size.Width ?? default(float), productModel.Size.Length ?? default(float), productModel.Size.Thickness ?? default(float));
@@ -452,17 +452,17 @@ public class VirtualObjectController : MonoBehaviour
             }
             else if (Input.touchCount == 2)
             {
-                Vector2 touch1 = Input.GetTouch(1).position - Input.GetTouch(0).position;
+                Vector2 rotationVector = Input.GetTouch(1).position - Input.GetTouch(0).position;
                 // The first frame with two fingers only records the starting vector. Each later
                 // frame turns by the change since the previous frame.
                 if (rotationStartVector == Vector2.zero)
                 {
-                    rotationStartVector = touch1;
+                    rotationStartVector = rotationVector;
                     return;
                 }
 
-                var angle = Vector2.Angle(rotationStartVector, touch1);
-                var cross = Vector3.Cross(rotationStartVector, touch1);
+                var angle = Vector2.Angle(rotationStartVector, rotationVector);
+                var cross = Vector3.Cross(rotationStartVector, rotationVector);
 
                 // The sign of the cross product sets the turning direction. The 1.1 factor turns
                 // slightly more than the fingers do.
@@ -475,7 +475,7 @@ public class VirtualObjectController : MonoBehaviour
                     VirtualObject.transform.Rotate(0, angle * 1.1f, 0);
                 }
 
-                rotationStartVector = touch1;
+                rotationStartVector = rotationVector;
 
                 // This flattens any tilt picked up while turning, so the object stays level.
                 VirtualObject.transform.forward = Vector3.ProjectOnPlane(VirtualObject.transform.forward, Vector3.up);
