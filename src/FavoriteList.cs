@@ -31,9 +31,9 @@ internal class FavoriteList : ViewWithHeader
     {
         // NoDataLabel is shown only when there are no favourites; the list is rebuilt only when
         // there is at least one.
-        bool List_Count_Greater_Than_0 = DataLayer.Instance.Favorites.Favorites.Count > 0;
-        NoDataLabel.SetActive(!List_Count_Greater_Than_0);
-        if (List_Count_Greater_Than_0)
+        bool HasFavorites = DataLayer.Instance.Favorites.Favorites.Count > 0;
+        NoDataLabel.SetActive(!HasFavorites);
+        if (HasFavorites)
             PopulateList();
     }
 
