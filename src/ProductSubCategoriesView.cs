@@ -72,20 +72,20 @@ internal class ProductSubCategoriesView : HierarchicalNavigationView
             NextView?.Show();
         else
         {
-            foreach (string SubFault in SubCategories)
+            foreach (string SubCategory in SubCategories)
             {
                 // Clones go under the template's parent, so they sit beside the template in the
                 // same layout. The template is activated only on the clones.
                 var SubCategoryButton = (Button)SubCategoryButtonTemplate.Spawn(SubCategoryButtonTemplate.Driver.transform.parent);
                 SubCategoryButton.Driver.gameObject.SetActive(true);
 
-                SubCategoryButton.Driver.GetComponentInChildren<TextMeshProUGUI>().text = SubFault;
+                SubCategoryButton.Driver.GetComponentInChildren<TextMeshProUGUI>().text = SubCategory;
                 SubCategoryButton.Click += SubCategoryButton_Click;
 
                 Sprite Image = null;
 
                 // A name with no case here leaves the sprite null, so the button shows no picture.
-                switch (SubFault)
+                switch (SubCategory)
                 {
                     case "Natural Stone": Image = NaturalStoneImage; break;
                     case "Quartz": Image = EngineeredQuartzImage; break;
