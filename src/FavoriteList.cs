@@ -62,7 +62,7 @@ internal class FavoriteList : ViewWithHeader
         }
     }
 
-    private void ProductDetail_Closing(object Sender, EventArgs E)
+    private void ProductDetail_Closed(object Sender, EventArgs E)
     {
         ProductDetail = null;
         PopulateList();
@@ -105,7 +105,7 @@ internal class FavoriteList : ViewWithHeader
         ProductDetail.Model = Favorite;
         // When the detail closes, the reference is cleared so FavoriteList_Closed won't close it
         // again, and the list is rebuilt.
-        ProductDetail.Closed += ProductDetail_Closing;
+        ProductDetail.Closed += ProductDetail_Closed;
     }
 
     private void FavoriteItem_Removed(WooProduct Favorite)

@@ -244,9 +244,9 @@ internal class OrderDetailsView : ViewWithHeader
         // it can be closed along with this view.
         ProductDetail = (ProductDetailView)AppMaster.ProductDetailViewTemplate.Spawn(AppMaster.UIRoot);
         ProductDetail.Model = OrderItem.Product;
-        ProductDetail.Closed += ProductDetail_Closing;
+        ProductDetail.Closed += ProductDetail_Closed;
     }
-    private void ProductDetail_Closing(object Sender, EventArgs E)
+    private void ProductDetail_Closed(object Sender, EventArgs E)
     {
         ProductDetail = null;
     }

@@ -276,7 +276,7 @@ internal class ProductDetailView : HierarchicalNavigationView
 		ProductDetailView RelatedDetailView = ProductDetailViewTemplate.Spawn<ProductDetailView>(UIRoot);
 		RelatedDetailView.Model = RelatedOffer;
 		NextView = RelatedDetailView;
-		NextView.Closed += RelatedOffer_Closing;
+		NextView.Closed += RelatedDetailView_Closed;
 	}
 	private void ARButton_Click(object Sender, EventArgs E)
 	{
@@ -304,7 +304,7 @@ internal class ProductDetailView : HierarchicalNavigationView
         }
 
 
-        private void RelatedOffer_Closing(object Sender, EventArgs E)
+        private void RelatedDetailView_Closed(object Sender, EventArgs E)
 	{
 		NextView = null;
 	}
