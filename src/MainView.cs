@@ -54,9 +54,9 @@ internal class MainView : Window
             {
                 // Leaving goes the other way: a tab that would enter from +1000 leaves towards
                 // -1000, so old and new tabs move together.
-                int A = -StartX;
+                int ExitX = -StartX;
                 StartX = EndX;
-                EndX = A;
+                EndX = ExitX;
             }
             Control.Driver.transform.SetLocalPositionX(StartX);
             LTDescr Move = LeanTween.moveLocalX(Control.Driver.gameObject, EndX, 0.3f).setEase(LeanTweenType.easeOutCubic);
@@ -78,9 +78,9 @@ internal class MainView : Window
             if (!In)
             {
                 // Unlike the tab slide, leaving returns to the same side it entered from.
-                int A = StartX;
+                int ExitX = StartX;
                 StartX = EndX;
-                EndX = A;
+                EndX = ExitX;
             }
             Control.Driver.transform.SetLocalPositionX(StartX);
             LTDescr Move = LeanTween.moveLocalX(Control.Driver.gameObject, EndX, 0.3f).setEase(LeanTweenType.easeOutCubic);
@@ -99,9 +99,9 @@ internal class MainView : Window
             float StartY = EndY + 1100;
             if (!In)
             {
-                float A = StartY;
+                float ExitY = StartY;
                 StartY = EndY;
-                EndY = A;
+                EndY = ExitY;
             }
             Control.Driver.transform.SetLocalPositionY(StartY);
             LeanTween.moveLocalY(Control.Driver.gameObject, EndY, 0.3f).setEase(LeanTweenType.easeOutCubic).setOnComplete(delegate
