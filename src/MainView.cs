@@ -180,8 +180,7 @@ internal class MainView : Window
                 NewTab = HomeView.Construct(MainArea);
                 break;
             case Tab.Offers:
-                ProductList ProductList = ProductList.Construct(MainArea);
-                NewTab = ProductList;
+                NewTab = ProductList.Construct(MainArea);
                 break;
             case Tab.Favorites:
                 NewTab = (Window)FavoriteListTemplate.Widget.Spawn(MainArea);
