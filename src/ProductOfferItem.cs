@@ -8,7 +8,6 @@ using Pelnoria.WindowsAndWidgets;
 using Pelnoria.WeNeedCreatedMessage;
 
 
-/** Parent class: ProductItem */
 class ProductOfferItem : ProductItem, IInternalsProvider {
 	[SerializeField, HideInInspector, AutoLink] internal TextMeshProUGUI OfferExpirationDateLabel = null;
 	[SerializeField, HideInInspector, AutoLink] internal Transform OfferFrame = null;

@@ -6,7 +6,6 @@ using frame8.Logic.Misc.Other.Extensions;
 using TMPro;
 using Pelnoria.ComponentModel;
 
-/** Parent class: GridAdapter */
 public class ProductsScrollRectAdapter : GridAdapter<GridParams, ProductViewsHolder> {
 	internal event System.Action<WooProduct> ItemClick;
 	internal event System.Action TokenRefreshFailed;
