@@ -115,12 +115,12 @@ internal class UserProfileView: ViewWithHeader
 
   private void UserProfileView_Initialized(object Sender, EventArgs E)
   {
-    this.CanvasGroup = ((Component) this.Driver).GetComponent<CanvasGroup>();
-    ((Control) this.ChangePasswordButton).Click += new EventHandler(ChangePasswordButton_Click);
-    ((Control) this.LogoutButton).Click += new EventHandler(this.LogoutButton_Click);
-    ((Control) this.SaveChangesButton).Click += new EventHandler(this.SaveChangesButton_Click);
-    ((Control) this.StartExploringButton).Click += new EventHandler(this.StartExploringButton_Click);
-    ((Control) this.LegalStatementButton).Click += new EventHandler(LegalStatementButton_Click);
+    this.CanvasGroup = this.Driver.GetComponent<CanvasGroup>();
+    this.ChangePasswordButton.Click += new EventHandler(ChangePasswordButton_Click);
+    this.LogoutButton.Click += new EventHandler(this.LogoutButton_Click);
+    this.SaveChangesButton.Click += new EventHandler(this.SaveChangesButton_Click);
+    this.StartExploringButton.Click += new EventHandler(this.StartExploringButton_Click);
+    this.LegalStatementButton.Click += new EventHandler(LegalStatementButton_Click);
   }
 
   private void UserProfileView_Showing(object Sender, EventArgs E)
@@ -128,13 +128,13 @@ internal class UserProfileView: ViewWithHeader
     this.ConfirmationDialog.gameObject.SetActive(false);
     // Options are built from Countries.Items in list order, so a dropdown index equals an index
     // into Countries.Items. SetCountryDropdownValue and the save call rely on this.
-    this.CountryDropdown.AddOptions(((IEnumerable<Dropdown.OptionData>) ((IEnumerable<Countries.Country>) Countries.Items).Select<Countries.Country, Dropdown.OptionData>((Func<Countries.Country, Dropdown.OptionData>) (X => new Dropdown.OptionData()
+    this.CountryDropdown.AddOptions(Countries.Items.Select(X => new Dropdown.OptionData()
     {
       text = X.Name
-    }))).ToList<Dropdown.OptionData>());
+    }).ToList());
 
     // Input is blocked and the busy icon shown until the fetch callback runs, on success or error.
-    if ((object) WooClient.Instance.Authenticator.UserProfile == null)
+    if (WooClient.Instance.Authenticator.UserProfile == null)
     {
       this.CanvasGroup.interactable = false;
       this.BusyIcon.SetActive(true);
@@ -200,9 +200,9 @@ internal class UserProfileView: ViewWithHeader
 
     // onValueChanged fires only when isOn actually changes, so ToggleTradeFields is also called
     // directly below to cover the unchanged case.
-    this.YesTradeToggle.onValueChanged.AddListener(((UnityAction<bool>) (x => {
+    this.YesTradeToggle.onValueChanged.AddListener(x => {
       this.ToggleTradeFields(this.YesTradeToggle.isOn);
-    })));
+    });
     // This is a substring test, so any role containing "verified" counts here, including one that
     // also contains "unverified".
     this.YesTradeToggle.isOn = user.Role.Contains("verified") || user.Role.Contains("vendor");
@@ -238,7 +238,7 @@ internal class UserProfileView: ViewWithHeader
   {
     this.CountryDropdown.value = 0;
 
-    for (int index = 0; index < ((IEnumerable<Countries.Country>) Countries.Items).Count<Countries.Country>(); ++index)
+    for (int index = 0; index < Countries.Items.Count(); ++index)
     {
       if (Countries.Items[index].Code != Country)
         continue;
@@ -251,7 +251,7 @@ internal class UserProfileView: ViewWithHeader
   private void UserProfileView_Shown(object Sender, EventArgs E)
   {
     // The token refresh check starts only after the slide-in animation completes.
-    MainView.SlideHorizontal((Window) this, true, false, new Action(this.StartTokenRefreshCheck));
+    MainView.SlideHorizontal(this, true, false, new Action(this.StartTokenRefreshCheck));
   }
 
   /// <summary>
@@ -265,7 +265,7 @@ internal class UserProfileView: ViewWithHeader
 
     E.Cancel = true;
     this.ClosingDelayedForSlide = true;
-    MainView.SlideHorizontal((Window) this, false, false, new Action(this.Close));
+    MainView.SlideHorizontal(this, false, false, new Action(this.Close));
   }
 
   private static void ChangePasswordButton_Click(object Sender, EventArgs E)
@@ -306,7 +306,7 @@ internal class UserProfileView: ViewWithHeader
 
     // If more than one toggle is on, the last one wins. If none is on, an empty string is sent as
     // the role.
-    foreach (Toggle toggle in ((IEnumerable<Toggle>) this.BusinessTypeToggleGroup.GetComponentsInChildren<Toggle>()).Where<Toggle>((Func<Toggle, bool>) (BusinessTypeToggle => BusinessTypeToggle.isOn)))
+    foreach (Toggle toggle in this.BusinessTypeToggleGroup.GetComponentsInChildren<Toggle>().Where(BusinessTypeToggle => BusinessTypeToggle.isOn))
     {
       newRole = toggle.GetComponentInChildren<Text>().text;
     }

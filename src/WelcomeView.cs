@@ -35,15 +35,15 @@ internal class WelcomeView: Window
 
   private void WelcomeView_Initialized(object Sender, EventArgs E)
   {
-    ((Control) this.RegisterButton).Click += new EventHandler(this.RegisterButton_Click);
-    ((Control) this.LoginButton).Click += new EventHandler(this.LoginButton_Click);
-    ((Control) this.GuestButton).Click += new EventHandler(this.GuestButton_Click);
+    this.RegisterButton.Click += new EventHandler(this.RegisterButton_Click);
+    this.LoginButton.Click += new EventHandler(this.LoginButton_Click);
+    this.GuestButton.Click += new EventHandler(this.GuestButton_Click);
   }
 
   private void WelcomeView_Shown(object Sender, EventArgs E)
   {
     // Slides in with no follow-up action.
-    MainView.SlideHorizontal((Window) this, true, false, (Action) null);
+    MainView.SlideHorizontal(this, true, false, null);
   }
 
   /// <summary>
@@ -57,7 +57,7 @@ internal class WelcomeView: Window
 
     E.Cancel = true;
     this.ClosingDelayedForSlide = true;
-    MainView.SlideHorizontal((Window) this, false, false, new Action(this.Close));
+    MainView.SlideHorizontal(this, false, false, new Action(this.Close));
   }
 
   /// <summary>
