@@ -31,9 +31,9 @@ internal class FavoriteList : ViewWithHeader
     {
         // NoDataLabel is shown only when there are no favourites; the list is rebuilt only when
         // there is at least one.
-        bool List_Count_Greater_Than_0 = DataLayer.Instance.Favorites.Favorites.Count > 0;
-        NoDataLabel.SetActive(!List_Count_Greater_Than_0);
-        if (List_Count_Greater_Than_0)
+        bool HasFavorites = DataLayer.Instance.Favorites.Favorites.Count > 0;
+        NoDataLabel.SetActive(!HasFavorites);
+        if (HasFavorites)
             PopulateList();
     }
 
@@ -62,7 +62,7 @@ internal class FavoriteList : ViewWithHeader
         }
     }
 
-    private void ProductDetail_Closing(object Sender, EventArgs E)
+    private void ProductDetail_Closed(object Sender, EventArgs E)
     {
         ProductDetail = null;
         PopulateList();
@@ -105,7 +105,7 @@ internal class FavoriteList : ViewWithHeader
         ProductDetail.Model = Favorite;
         // When the detail closes, the reference is cleared so FavoriteList_Closed won't close it
         // again, and the list is rebuilt.
-        ProductDetail.Closed += ProductDetail_Closing;
+        ProductDetail.Closed += ProductDetail_Closed;
     }
 
     private void FavoriteItem_Removed(WooProduct Favorite)
