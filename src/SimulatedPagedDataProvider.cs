@@ -10,7 +10,7 @@ public class SimulatedPagedDataProvider<T> : AbstractPagedDataProvider<T>
 
     public SimulatedPagedDataProvider(List<T> data, int numPages):base()
     {
-        this.ItemsPerPage = Mathf.CeilToInt((float)data.Count / (float)numPages);
+        this.ItemsPerPage = Mathf.CeilToInt((float)data.Count / numPages);
         this.TotalPages = numPages;
         Pages = new List<List<T>>(numPages);
         for (int i=0; i < numPages; i++)
