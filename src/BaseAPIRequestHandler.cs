@@ -168,8 +168,7 @@ public class BaseAPIRequestHandler<T> : BaseAPIRequestHandler where T : APIResul
             // a Data block throws here and lands in the catch.
             if (activeRequest.isNetworkError || (activeRequest.isHttpError && errorResult.Data.Status != 403)) {
                 WooClient.OnRequestFailed();
-                Exception exc = new Exception("Network error: " + activeRequest.error);
-                throw exc;
+                throw new Exception("Network error: " + activeRequest.error);
             }
         } catch (Exception ex) {
             Debug.Log(">>>> Exception w/out error block when retrieving from: " + activeRequest.url + "(" + typeof(T).ToString() + ") from server: " + ex.ToString() + "). Full text from server: " + activeRequest.downloadHandler.text + ". Response code: " + activeRequest.responseCode);
