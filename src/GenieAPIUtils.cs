@@ -21,8 +21,7 @@ public class GenieAPIUtils
         if (path.Substring(path.Length - 1, 1) != "/")
             path = path + "/";
 
-        UnityWebRequest result = UnityWebRequest.Get(BaseUrl + path);
-        return result;
+        return UnityWebRequest.Get(BaseUrl + path);
     }
 
     public static UnityWebRequest ApiRequest(string path,Dictionary<string,string> parameters)
@@ -38,8 +37,7 @@ public class GenieAPIUtils
         {
             parms += "&" + System.Uri.EscapeDataString(kvp.Key) + "=" + System.Uri.EscapeDataString(kvp.Value);
         }
-        UnityWebRequest result = UnityWebRequest.Get(BaseUrl + path+parms);
-        return result;
+        return UnityWebRequest.Get(BaseUrl + path+parms);
     }
 
 
@@ -58,9 +56,7 @@ public class GenieAPIUtils
         {
             form.AddField(kvp.Key, kvp.Value);
         }
-        string url = BaseUrl + path + parms;
-        UnityWebRequest result = UnityWebRequest.Post(url, form);
-        return result;
+        return UnityWebRequest.Post(BaseUrl + path + parms, form);
     }
 
     public static UnityWebRequest ApiPostRequest(string path, WWWForm form)
@@ -71,10 +67,7 @@ public class GenieAPIUtils
         if (path.Substring(path.Length - 1, 1) != "/")
             path = path + "/";
 
-        string url = BaseUrl + path;
-        UnityWebRequest result = UnityWebRequest.Post(url, form);
-       
-        return result;
+        return UnityWebRequest.Post(BaseUrl + path, form);
     }
 
     
