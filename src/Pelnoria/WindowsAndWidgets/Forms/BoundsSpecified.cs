@@ -11,30 +11,30 @@ namespace Pelnoria.WindowsAndWidgets.Forms
         /// <summary>
         ///  No bounds are specified and no property is affected.
         /// </summary>
-        None = (int)0x0000,
+        None = 0x0000,
 
         /// <summary>
         ///  The value of the <see cref='System.Windows.Forms.Control.Left'/> property is specified
         ///  and will change.
         /// </summary>
-        X = (int)0x0001,
+        X = 0x0001,
 
         /// <summary>
         ///  The value of the <see cref='System.Windows.Forms.Control.Top'/> property is will change.
         /// </summary>
-        Y = (int)0x0002,
+        Y = 0x0002,
 
         /// <summary>
         ///  The value of the <see cref='System.Windows.Forms.Control.Width'/> property is specified
         ///  and will change.
         /// </summary>
-        Width = (int)0x0004,
+        Width = 0x0004,
 
         /// <summary>
         ///  The value of the <see cref='System.Windows.Forms.Control.Height'/> property is specified
         ///  and will change.
         /// </summary>
-        Height = (int)0x0008,
+        Height = 0x0008,
 
         /// <summary>
         ///  The <see cref='System.Windows.Forms.Control.Left'/> and <see cref='System.Windows.Forms.Control.Top'/> properties are specified
