@@ -15,7 +15,7 @@ namespace Pelnoria.WindowsAndWidgets.Forms.Layout
             // anchor untouched.
             if (GetAnchor(Element) != Value)
             {
-                CommonProperties.SetAnchor(Element, (Vector4)Value);
+                CommonProperties.SetAnchor(Element, Value);
             }
         }
     }
