@@ -78,7 +78,7 @@ namespace Pelnoria.WindowsAndWidgets.Forms
         void ValidateNotReadOnly()
         {
             if (IsReadOnly)
-                throw new InvalidOperationException("Default values can't be modified.");
+                throw new InvalidOperationException(WindowsAndWidgets.Strings.DefaultValuesCantBeModified);
         }
 
         #endregion
