@@ -89,23 +89,23 @@ namespace Pelnoria.WindowsAndWidgets.Forms
             if (!_Internals.Initialized)
                 Driver.SimulateCreatedMessage();
 
-            var c = (WindowFrame)Spawn(Parent.Driver.transform);
+            var Frame = (WindowFrame)Spawn(Parent.Driver.transform);
 
-            c.Driver.name = "Frame";
+            Frame.Driver.name = "Frame";
 
-            c.Parent = Parent;
+            Frame.Parent = Parent;
 
             // The first sibling is drawn first, so the frame sits behind the window's other
             // children.
-            c.Driver.transform.SetAsFirstSibling();
+            Frame.Driver.transform.SetAsFirstSibling();
 
             if (Application.isEditor)
-                c.Driver.transform.Process(Transform => Transform.gameObject.hideFlags = HideFlags.DontSave);
+                Frame.Driver.transform.Process(Transform => Transform.gameObject.hideFlags = HideFlags.DontSave);
 
             if (!Application.isPlaying)
-                c.Driver.gameObject.SetActive(true);
+                Frame.Driver.gameObject.SetActive(true);
 
-            return c;
+            return Frame;
         }
 
         void CloseButtonClick()
