@@ -1,6 +1,5 @@
 using Pelnoria.ComponentModel;
 using Pelnoria.Waitress;
-using Pelnoria.WeNeedCreatedMessage;
 using Pelnoria.WindowsAndWidgets.Forms.Layout;
 using PostSharp.Aspects;
 using System;
@@ -342,7 +341,7 @@ namespace Pelnoria.WindowsAndWidgets.Forms
             // event and no autoshow happen.
             var SendInitializedMessage = Application.isPlaying && !IsTemplate;
             if (SendInitializedMessage)
-                ((CreatedMessageReceiver)Driver).BeginInstantiationAsInactive();
+                Driver.BeginInstantiationAsInactive();
 
             // Internal subscribers run after BeginInstantiationAsInactive and before Initialized,
             // so they see the instance set up but no user handlers have run yet.
