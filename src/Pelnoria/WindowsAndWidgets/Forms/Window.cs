@@ -422,9 +422,7 @@ namespace Pelnoria.WindowsAndWidgets.Forms
         /// </summary>
         private void UpdateFrame()
         {
-            // The cast to object forces a reference comparison and bypasses any == overload on the
-            // frame type.
-            if ((object)Skin.WindowFrame != LastSkinFrame)
+            if (Skin.WindowFrame != LastSkinFrame)
             {
                 LastSkinFrame = Skin.WindowFrame;
                 CreateFrame();
